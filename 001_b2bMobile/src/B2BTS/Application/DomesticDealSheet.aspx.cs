@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+using Android.App;
+using Android.Content;
+using Android.OS;
+using Android.Views;
+using Android.Widget;
+using BRIVETO;
+using Newtonsoft.Json;
+
+namespace b2bMobile.Flight
+{
+    [Activity(Label = "DomesticDealSheet")]
+    public class DomesticDealSheet : Activity
+    {
+        protected override void OnCreate(Bundle bundle)
+        {
+            base.OnCreate(bundle);
+            SetContentView(Resource.Layout.ActivityDealSheet);
+
+            LNBREF.Service1 objService = new LNBREF.Service1();
+            objService.Url = "http://b2b.pelletro.example/lnbmobile/service1.asmx";
+            string json = objService.AgentDealSheetDom("Type16", "Domestic");
+            List<DealSheetPro> ObjDeal = (List<DealSheetPro>)JsonConvert.DeserializeObject(json, (typeof(List<DealSheetPro>)));
+
+            GridView listview = FindViewById<GridView>(Resource.Id.GridView1);
+            listview.Adapter = new DealSheetAdapter(this, ObjDeal, "DOM");
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using Android.App;
+using Android.Content;
+using Android.Runtime;
+using Android.Views;
+using Android.Widget;
+using Android.OS;
+using b2bMobile.AgentRef;
+using Android.Graphics;
+using Android.Graphics.Drawables;
+using Android.Provider;
+
+
+using System.Web;
+using BRIVETO;
+using Android.Preferences;
+
+namespace b2bMobile.Agent
+{
+    class UploadReportAdapter
+    {
+        public UploadReportAdapter()
+        {
+        }
+    }
+}

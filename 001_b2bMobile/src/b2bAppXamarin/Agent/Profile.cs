@@ -1,0 +1,71 @@
+using Android.App;
+using Android.Content.PM;
+using Android.Graphics.Drawables;
+using Android.OS;
+using Android.Widget;
+using System;
+using Newtonsoft.Json;
+using b2bMobile.LNBREF;
+using Android.Content;
+using Refractored.XamControls;
+using BRIVETO;
+using Android.Graphics;
+using Android.Preferences;
+
+namespace b2bMobile.Agent
+{
+    [Activity(Label = "Profile", MainLauncher = false, Theme = "@style/CustomTheme", ScreenOrientation = ScreenOrientation.Portrait)]
+    public class Profile : Activity
+    {
+        protected override void OnCreate(Bundle bundle)
+        {
+            base.OnCreate(bundle);
+            RequestWindowFeature(Android.Views.WindowFeatures.IndeterminateProgress);
+            SetContentView(Resource.Layout.ProfileLayout);
+            ActionBar.SetBackgroundDrawable(new ColorDrawable(Color.ParseColor("#b21e55")));
+            Window.SetBackgroundDrawable(new ColorDrawable(Color.ParseColor("#ffffff")));
+
+            try
+            {
+                ISharedPreferences SP = PreferenceManager.GetDefaultSharedPreferences(this);
+                string strAgentID = SP.GetString("AgentId", "");
+
+                AgencyDetail AgDet = Misc.serviceObject().AgencyDetails(strAgentID);
+
+                TextView tvAgnName = FindViewById<TextView>(Resource.Id.profAgnName);
+                tvAgnName.Text = ((object)AgDet.AGENCYNAME).ToString();
+
+                TextView tvName = FindViewById<TextView>(Resource.Id.profName);
+                tvName.Text = ((object)AgDet.NAME).ToString();
+
+                TextView tvmob = FindViewById<TextView>(Resource.Id.profMob);
+                tvmob.Text = ((object)AgDet.MOBILENO).ToString();
+
+                TextView tvpan = FindViewById<TextView>(Resource.Id.profPan);
+                tvpan.Text = ((object)AgDet.PANNO).ToString();
+
+                TextView tvemail = FindViewById<TextView>(Resource.Id.profEmail);
+                tvemail.Text = ((object)AgDet.EMAILID).ToString();
+
+                TextView tvcredit = FindViewById<TextView>(Resource.Id.profCredit);
+                tvcredit.Text = AgDet.CREDITLIMIT.ToString() + "/-";                
+            }
+            catch (Exception)
+            {
+            }
+        }
+        public override bool OnCreateOptionsMenu(Android.Views.IMenu menu)
+        {
+            MenuInflater.Inflate(Resource.Menu.menu, menu);
+            return true;
+        }
+
+        public override bool OnOptionsItemSelected(Android.Views.IMenuItem item)
+        {
+            base.OnOptionsItemSelected(item);
+            Misc.OnOptionsItemSelected(item, this);
+
+            return true;
+        }
+    }
+}
