@@ -290,6 +290,21 @@ namespace b2bMobile
 			// aapt resource value: 0x7f0b0007
 			public const int office_array = 2131427335;
 			
+			// aapt resource value: 0x7f0b0008
+			public const int Circle_Information = 2131427336;
+			
+			// aapt resource value: 0x7f0b0009
+			public const int deposite_type_array = 2131427337;
+			
+			// aapt resource value: 0x7f0b000a
+			public const int paxtitle = 2131427338;
+			
+			// aapt resource value: 0x7f0b000b
+			public const int SalesPerson_arrays = 2131427339;
+			
+			// aapt resource value: 0x7f0b000c
+			public const int title_arrays = 2131427340;
+			
 			static Array()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -2202,6 +2217,27 @@ namespace b2bMobile
 			// aapt resource value: 0x7f0201f9
 			public const int White_bg_row = 2130838009;
 			
+			// aapt resource value: 0x7f0201fa
+			public const int button_borderbottomright = 2130838010;
+			
+			// aapt resource value: 0x7f0201fb
+			public const int buttonselected = 2130838011;
+			
+			// aapt resource value: 0x7f0201fc
+			public const int cross = 2130838012;
+			
+			// aapt resource value: 0x7f0201fd
+			public const int plane_land = 2130838013;
+			
+			// aapt resource value: 0x7f0201fe
+			public const int plane_take_off = 2130838014;
+			
+			// aapt resource value: 0x7f0201ff
+			public const int tabs2 = 2130838015;
+			
+			// aapt resource value: 0x7f020200
+			public const int tabs6 = 2130838016;
+			
 			static Drawable()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -3649,6 +3685,705 @@ namespace b2bMobile
 			// aapt resource value: 0x7f06001a
 			public const int valpan = 2131099674;
 			
+			// aapt resource value: 0x7f0601de
+			public const int Account = 2131100126;
+			
+			// aapt resource value: 0x7f0601df
+			public const int Acctr = 2131100127;
+			
+			// aapt resource value: 0x7f0601e0
+			public const int adultplus = 2131100128;
+			
+			// aapt resource value: 0x7f0601e1
+			public const int agemsg = 2131100129;
+			
+			// aapt resource value: 0x7f0601e2
+			public const int AmountTxt = 2131100130;
+			
+			// aapt resource value: 0x7f0601e3
+			public const int amountValue = 2131100131;
+			
+			// aapt resource value: 0x7f0601e4
+			public const int arunkimg = 2131100132;
+			
+			// aapt resource value: 0x7f0601e5
+			public const int BankAc = 2131100133;
+			
+			// aapt resource value: 0x7f0601e6
+			public const int BankSpinner = 2131100134;
+			
+			// aapt resource value: 0x7f0601e7
+			public const int BranchCode = 2131100135;
+			
+			// aapt resource value: 0x7f0601e8
+			public const int BranchName = 2131100136;
+			
+			// aapt resource value: 0x7f0601e9
+			public const int BranchNameTr = 2131100137;
+			
+			// aapt resource value: 0x7f0601ea
+			public const int btnagentRegister = 2131100138;
+			
+			// aapt resource value: 0x7f0601eb
+			public const int btnAgntLogin_login = 2131100139;
+			
+			// aapt resource value: 0x7f0601ec
+			public const int btnBill = 2131100140;
+			
+			// aapt resource value: 0x7f0601ed
+			public const int btncancelpax = 2131100141;
+			
+			// aapt resource value: 0x7f0601ee
+			public const int btnchq = 2131100142;
+			
+			// aapt resource value: 0x7f0601ef
+			public const int btnDealSheet = 2131100143;
+			
+			// aapt resource value: 0x7f0601f0
+			public const int btnDone = 2131100144;
+			
+			// aapt resource value: 0x7f0601f1
+			public const int btnforgotpwd = 2131100145;
+			
+			// aapt resource value: 0x7f0601f2
+			public const int btnNavBus = 2131100146;
+			
+			// aapt resource value: 0x7f0601f3
+			public const int btnNavFlights = 2131100147;
+			
+			// aapt resource value: 0x7f0601f4
+			public const int btnNavHotels = 2131100148;
+			
+			// aapt resource value: 0x7f0601f5
+			public const int btnpwd_Submit = 2131100149;
+			
+			// aapt resource value: 0x7f0601f6
+			public const int btnReport = 2131100150;
+			
+			// aapt resource value: 0x7f0601f7
+			public const int btnSearch = 2131100151;
+			
+			// aapt resource value: 0x7f0601f8
+			public const int btnUploadAmountReport = 2131100152;
+			
+			// aapt resource value: 0x7f0601f9
+			public const int btnUtilityReport = 2131100153;
+			
+			// aapt resource value: 0x7f0601fa
+			public const int Button01 = 2131100154;
+			
+			// aapt resource value: 0x7f0601fb
+			public const int checkBox1 = 2131100155;
+			
+			// aapt resource value: 0x7f0601fc
+			public const int checkgdsrtf = 2131100156;
+			
+			// aapt resource value: 0x7f0601fd
+			public const int checklccrtf = 2131100157;
+			
+			// aapt resource value: 0x7f0601fe
+			public const int ChequeDateTxt = 2131100158;
+			
+			// aapt resource value: 0x7f0601ff
+			public const int ChequeNoTxt = 2131100159;
+			
+			// aapt resource value: 0x7f060200
+			public const int childgdsminus = 2131100160;
+			
+			// aapt resource value: 0x7f060201
+			public const int childgdsplus = 2131100161;
+			
+			// aapt resource value: 0x7f060202
+			public const int childplus = 2131100162;
+			
+			// aapt resource value: 0x7f060203
+			public const int circle = 2131100163;
+			
+			// aapt resource value: 0x7f060204
+			public const int circleAirline = 2131100164;
+			
+			// aapt resource value: 0x7f060205
+			public const int cpAmount = 2131100165;
+			
+			// aapt resource value: 0x7f060206
+			public const int cpCAmt = 2131100166;
+			
+			// aapt resource value: 0x7f060207
+			public const int cpDone = 2131100167;
+			
+			// aapt resource value: 0x7f060208
+			public const int cpfname = 2131100168;
+			
+			// aapt resource value: 0x7f060209
+			public const int cplname = 2131100169;
+			
+			// aapt resource value: 0x7f06020a
+			public const int cpMessage = 2131100170;
+			
+			// aapt resource value: 0x7f06020b
+			public const int cpOrderid = 2131100171;
+			
+			// aapt resource value: 0x7f06020c
+			public const int cpPayment = 2131100172;
+			
+			// aapt resource value: 0x7f06020d
+			public const int cpPGCharges = 2131100173;
+			
+			// aapt resource value: 0x7f06020e
+			public const int cpResAmt = 2131100174;
+			
+			// aapt resource value: 0x7f06020f
+			public const int cpResponse = 2131100175;
+			
+			// aapt resource value: 0x7f060210
+			public const int cpStatus = 2131100176;
+			
+			// aapt resource value: 0x7f060211
+			public const int cpSubmit = 2131100177;
+			
+			// aapt resource value: 0x7f060212
+			public const int cpTableLayout = 2131100178;
+			
+			// aapt resource value: 0x7f060213
+			public const int cpTxtnCode = 2131100179;
+			
+			// aapt resource value: 0x7f060214
+			public const int cpTxtnId = 2131100180;
+			
+			// aapt resource value: 0x7f060215
+			public const int CrLimit = 2131100181;
+			
+			// aapt resource value: 0x7f060216
+			public const int crlimitTitle = 2131100182;
+			
+			// aapt resource value: 0x7f060217
+			public const int crLmCancel = 2131100183;
+			
+			// aapt resource value: 0x7f060218
+			public const int CustomCalendar = 2131100184;
+			
+			// aapt resource value: 0x7f060219
+			public const int ddlAgenReg_SalesPerson = 2131100185;
+			
+			// aapt resource value: 0x7f06021a
+			public const int ddlAgntReg_title = 2131100186;
+			
+			// aapt resource value: 0x7f06021b
+			public const int DepositeTypeSpinner = 2131100187;
+			
+			// aapt resource value: 0x7f06021c
+			public const int etcircle = 2131100188;
+			
+			// aapt resource value: 0x7f06021d
+			public const int etcircleAirline = 2131100189;
+			
+			// aapt resource value: 0x7f06021e
+			public const int etmailid = 2131100190;
+			
+			// aapt resource value: 0x7f06021f
+			public const int etmsg = 2131100191;
+			
+			// aapt resource value: 0x7f060220
+			public const int etphone = 2131100192;
+			
+			// aapt resource value: 0x7f060221
+			public const int flighstadttotal = 2131100193;
+			
+			// aapt resource value: 0x7f060222
+			public const int flighstctds = 2131100194;
+			
+			// aapt resource value: 0x7f060223
+			public const int flighstmu = 2131100195;
+			
+			// aapt resource value: 0x7f060224
+			public const int flighstscb = 2131100196;
+			
+			// aapt resource value: 0x7f060225
+			public const int flighstsdis = 2131100197;
+			
+			// aapt resource value: 0x7f060226
+			public const int flighstsfar = 2131100198;
+			
+			// aapt resource value: 0x7f060227
+			public const int flighstsuminfbf = 2131100199;
+			
+			// aapt resource value: 0x7f060228
+			public const int flighstsuminffs = 2131100200;
+			
+			// aapt resource value: 0x7f060229
+			public const int flighstsuminftax = 2131100201;
+			
+			// aapt resource value: 0x7f06022a
+			public const int flighstsuminftotal = 2131100202;
+			
+			// aapt resource value: 0x7f06022b
+			public const int flighstsummadtfs = 2131100203;
+			
+			// aapt resource value: 0x7f06022c
+			public const int flighstsummadtmbf = 2131100204;
+			
+			// aapt resource value: 0x7f06022d
+			public const int flighstsummadttax = 2131100205;
+			
+			// aapt resource value: 0x7f06022e
+			public const int flighstsummadttotal = 2131100206;
+			
+			// aapt resource value: 0x7f06022f
+			public const int flighstsummchdbf = 2131100207;
+			
+			// aapt resource value: 0x7f060230
+			public const int flighstsummchdfs = 2131100208;
+			
+			// aapt resource value: 0x7f060231
+			public const int flighstsummchdtax = 2131100209;
+			
+			// aapt resource value: 0x7f060232
+			public const int flighstsummchdtotal = 2131100210;
+			
+			// aapt resource value: 0x7f060233
+			public const int flightfare = 2131100211;
+			
+			// aapt resource value: 0x7f060234
+			public const int flightId = 2131100212;
+			
+			// aapt resource value: 0x7f060235
+			public const int flightsummAdults = 2131100213;
+			
+			// aapt resource value: 0x7f060236
+			public const int flightsummbaggage = 2131100214;
+			
+			// aapt resource value: 0x7f060237
+			public const int flightsummChildren = 2131100215;
+			
+			// aapt resource value: 0x7f060238
+			public const int flightsummcityFrom = 2131100216;
+			
+			// aapt resource value: 0x7f060239
+			public const int flightsummcityTo = 2131100217;
+			
+			// aapt resource value: 0x7f06023a
+			public const int flightSummDate = 2131100218;
+			
+			// aapt resource value: 0x7f06023b
+			public const int flightsummduration = 2131100219;
+			
+			// aapt resource value: 0x7f06023c
+			public const int flightSummid = 2131100220;
+			
+			// aapt resource value: 0x7f06023d
+			public const int flightsummImgArunk = 2131100221;
+			
+			// aapt resource value: 0x7f06023e
+			public const int flightsummInfant = 2131100222;
+			
+			// aapt resource value: 0x7f06023f
+			public const int flightsummterminalFrom = 2131100223;
+			
+			// aapt resource value: 0x7f060240
+			public const int flightsummterminalTo = 2131100224;
+			
+			// aapt resource value: 0x7f060241
+			public const int flightsummtimeFrom = 2131100225;
+			
+			// aapt resource value: 0x7f060242
+			public const int flightsummtimeTo = 2131100226;
+			
+			// aapt resource value: 0x7f060243
+			public const int flightsummType = 2131100227;
+			
+			// aapt resource value: 0x7f060244
+			public const int flightTime = 2131100228;
+			
+			// aapt resource value: 0x7f060245
+			public const int flightTime2 = 2131100229;
+			
+			// aapt resource value: 0x7f060246
+			public const int fname = 2131100230;
+			
+			// aapt resource value: 0x7f060247
+			public const int grdLower = 2131100231;
+			
+			// aapt resource value: 0x7f060248
+			public const int GridDealDetails = 2131100232;
+			
+			// aapt resource value: 0x7f060249
+			public const int GridView1 = 2131100233;
+			
+			// aapt resource value: 0x7f06024a
+			public const int gridview_utilityReport = 2131100234;
+			
+			// aapt resource value: 0x7f06024b
+			public const int gv_DealSheet = 2131100235;
+			
+			// aapt resource value: 0x7f06024c
+			public const int gvFlightResult = 2131100236;
+			
+			// aapt resource value: 0x7f06024d
+			public const int gvObject = 2131100237;
+			
+			// aapt resource value: 0x7f06024e
+			public const int hiddenLineNumber = 2131100238;
+			
+			// aapt resource value: 0x7f06024f
+			public const int imageView1 = 2131100239;
+			
+			// aapt resource value: 0x7f060250
+			public const int imgAirline = 2131100240;
+			
+			// aapt resource value: 0x7f060251
+			public const int imgCustomIcon = 2131100241;
+			
+			// aapt resource value: 0x7f060252
+			public const int imgFlt = 2131100242;
+			
+			// aapt resource value: 0x7f060253
+			public const int imgRAirline = 2131100243;
+			
+			// aapt resource value: 0x7f060254
+			public const int infantminus = 2131100244;
+			
+			// aapt resource value: 0x7f060255
+			public const int infantplus = 2131100245;
+			
+			// aapt resource value: 0x7f060256
+			public const int ket = 2131100246;
+			
+			// aapt resource value: 0x7f060257
+			public const int lname = 2131100247;
+			
+			// aapt resource value: 0x7f060258
+			public const int loginIcontainer = 2131100248;
+			
+			// aapt resource value: 0x7f060259
+			public const int MenuBalance = 2131100249;
+			
+			// aapt resource value: 0x7f06025a
+			public const int menucontactus = 2131100250;
+			
+			// aapt resource value: 0x7f06025b
+			public const int menudashboard = 2131100251;
+			
+			// aapt resource value: 0x7f06025c
+			public const int MenuLogout = 2131100252;
+			
+			// aapt resource value: 0x7f06025d
+			public const int MenuProfile = 2131100253;
+			
+			// aapt resource value: 0x7f06025e
+			public const int MenuUpload = 2131100254;
+			
+			// aapt resource value: 0x7f06025f
+			public const int message = 2131100255;
+			
+			// aapt resource value: 0x7f060260
+			public const int OfficeSpinner = 2131100256;
+			
+			// aapt resource value: 0x7f060261
+			public const int paxinfolayout = 2131100257;
+			
+			// aapt resource value: 0x7f060262
+			public const int paxprimary = 2131100258;
+			
+			// aapt resource value: 0x7f060263
+			public const int paxtype = 2131100259;
+			
+			// aapt resource value: 0x7f060264
+			public const int pctype = 2131100260;
+			
+			// aapt resource value: 0x7f060265
+			public const int pickDate = 2131100261;
+			
+			// aapt resource value: 0x7f060266
+			public const int pkSave = 2131100262;
+			
+			// aapt resource value: 0x7f060267
+			public const int profAgnName = 2131100263;
+			
+			// aapt resource value: 0x7f060268
+			public const int profCredit = 2131100264;
+			
+			// aapt resource value: 0x7f060269
+			public const int profEmail = 2131100265;
+			
+			// aapt resource value: 0x7f06026a
+			public const int profMob = 2131100266;
+			
+			// aapt resource value: 0x7f06026b
+			public const int profName = 2131100267;
+			
+			// aapt resource value: 0x7f06026c
+			public const int profPan = 2131100268;
+			
+			// aapt resource value: 0x7f06026d
+			public const int radioButton1 = 2131100269;
+			
+			// aapt resource value: 0x7f06026e
+			public const int radioGroup = 2131100270;
+			
+			// aapt resource value: 0x7f06026f
+			public const int rangeSlideView = 2131100271;
+			
+			// aapt resource value: 0x7f060270
+			public const int RecMSG = 2131100272;
+			
+			// aapt resource value: 0x7f060271
+			public const int RemarkTxt = 2131100273;
+			
+			// aapt resource value: 0x7f060272
+			public const int savepax = 2131100274;
+			
+			// aapt resource value: 0x7f060273
+			public const int spinTitle = 2131100275;
+			
+			// aapt resource value: 0x7f060274
+			public const int tablehead = 2131100276;
+			
+			// aapt resource value: 0x7f060275
+			public const int TableLayout02 = 2131100277;
+			
+			// aapt resource value: 0x7f060276
+			public const int TableLayout03 = 2131100278;
+			
+			// aapt resource value: 0x7f060277
+			public const int TableLayoutArrDate1 = 2131100279;
+			
+			// aapt resource value: 0x7f060278
+			public const int TableRow01A = 2131100280;
+			
+			// aapt resource value: 0x7f060279
+			public const int TableRow01D = 2131100281;
+			
+			// aapt resource value: 0x7f06027a
+			public const int tblbtnSelect = 2131100282;
+			
+			// aapt resource value: 0x7f06027b
+			public const int tblEXE = 2131100283;
+			
+			// aapt resource value: 0x7f06027c
+			public const int textView11 = 2131100284;
+			
+			// aapt resource value: 0x7f06027d
+			public const int textView4 = 2131100285;
+			
+			// aapt resource value: 0x7f06027e
+			public const int textView4f = 2131100286;
+			
+			// aapt resource value: 0x7f06027f
+			public const int textView5 = 2131100287;
+			
+			// aapt resource value: 0x7f060280
+			public const int tlFltDetail = 2131100288;
+			
+			// aapt resource value: 0x7f060281
+			public const int tvAmount = 2131100289;
+			
+			// aapt resource value: 0x7f060282
+			public const int tvLast = 2131100290;
+			
+			// aapt resource value: 0x7f060283
+			public const int tvmsg = 2131100291;
+			
+			// aapt resource value: 0x7f060284
+			public const int tvMsNoDTHNo = 2131100292;
+			
+			// aapt resource value: 0x7f060285
+			public const int tvOneway = 2131100293;
+			
+			// aapt resource value: 0x7f060286
+			public const int tvOperator = 2131100294;
+			
+			// aapt resource value: 0x7f060287
+			public const int tvOpreator = 2131100295;
+			
+			// aapt resource value: 0x7f060288
+			public const int tvOrderid = 2131100296;
+			
+			// aapt resource value: 0x7f060289
+			public const int tvReturn = 2131100297;
+			
+			// aapt resource value: 0x7f06028a
+			public const int txtAccessR = 2131100298;
+			
+			// aapt resource value: 0x7f06028b
+			public const int txtAgntLogin_Password = 2131100299;
+			
+			// aapt resource value: 0x7f06028c
+			public const int txtAgntLogin_Username = 2131100300;
+			
+			// aapt resource value: 0x7f06028d
+			public const int txtAgntReg_Address = 2131100301;
+			
+			// aapt resource value: 0x7f06028e
+			public const int txtAgntReg_AgencyName = 2131100302;
+			
+			// aapt resource value: 0x7f06028f
+			public const int txtAgntReg_City = 2131100303;
+			
+			// aapt resource value: 0x7f060290
+			public const int txtAgntReg_Country = 2131100304;
+			
+			// aapt resource value: 0x7f060291
+			public const int txtAgntReg_FirstName = 2131100305;
+			
+			// aapt resource value: 0x7f060292
+			public const int txtAgntReg_LastName = 2131100306;
+			
+			// aapt resource value: 0x7f060293
+			public const int txtAgntReg_PanNo = 2131100307;
+			
+			// aapt resource value: 0x7f060294
+			public const int txtAgntReg_State = 2131100308;
+			
+			// aapt resource value: 0x7f060295
+			public const int txtAgntReg_Zip = 2131100309;
+			
+			// aapt resource value: 0x7f060296
+			public const int txtAgntThank_Title = 2131100310;
+			
+			// aapt resource value: 0x7f060297
+			public const int txtAirline = 2131100311;
+			
+			// aapt resource value: 0x7f060298
+			public const int txtAmount = 2131100312;
+			
+			// aapt resource value: 0x7f060299
+			public const int txtarr = 2131100313;
+			
+			// aapt resource value: 0x7f06029a
+			public const int txtArrrival = 2131100314;
+			
+			// aapt resource value: 0x7f06029b
+			public const int txtCal = 2131100315;
+			
+			// aapt resource value: 0x7f06029c
+			public const int txtcallus = 2131100316;
+			
+			// aapt resource value: 0x7f06029d
+			public const int txtCustomText = 2131100317;
+			
+			// aapt resource value: 0x7f06029e
+			public const int txtdealsheet_Airline = 2131100318;
+			
+			// aapt resource value: 0x7f06029f
+			public const int txtdealsheet_Basic = 2131100319;
+			
+			// aapt resource value: 0x7f0602a0
+			public const int txtdealsheet_BYQ = 2131100320;
+			
+			// aapt resource value: 0x7f0602a1
+			public const int txtdealsheet_CashBack = 2131100321;
+			
+			// aapt resource value: 0x7f0602a2
+			public const int txtdealsheet_Plb = 2131100322;
+			
+			// aapt resource value: 0x7f0602a3
+			public const int txtdealsheet_PlbYQ = 2131100323;
+			
+			// aapt resource value: 0x7f0602a4
+			public const int txtdealsheet_YQ = 2131100324;
+			
+			// aapt resource value: 0x7f0602a5
+			public const int txtDepart = 2131100325;
+			
+			// aapt resource value: 0x7f0602a6
+			public const int txtDepartTime = 2131100326;
+			
+			// aapt resource value: 0x7f0602a7
+			public const int txtDepartTime2R = 2131100327;
+			
+			// aapt resource value: 0x7f0602a8
+			public const int txtDepartTimeR = 2131100328;
+			
+			// aapt resource value: 0x7f0602a9
+			public const int txtdprt = 2131100329;
+			
+			// aapt resource value: 0x7f0602aa
+			public const int txtDtTime = 2131100330;
+			
+			// aapt resource value: 0x7f0602ab
+			public const int txtExe = 2131100331;
+			
+			// aapt resource value: 0x7f0602ac
+			public const int txtf = 2131100332;
+			
+			// aapt resource value: 0x7f0602ad
+			public const int txtFare = 2131100333;
+			
+			// aapt resource value: 0x7f0602ae
+			public const int txtFrom = 2131100334;
+			
+			// aapt resource value: 0x7f0602af
+			public const int txtLayover = 2131100335;
+			
+			// aapt resource value: 0x7f0602b0
+			public const int txtLayoverR = 2131100336;
+			
+			// aapt resource value: 0x7f0602b1
+			public const int txtLineNumber = 2131100337;
+			
+			// aapt resource value: 0x7f0602b2
+			public const int txtmsg = 2131100338;
+			
+			// aapt resource value: 0x7f0602b3
+			public const int txtOperatorR = 2131100339;
+			
+			// aapt resource value: 0x7f0602b4
+			public const int txtOrder = 2131100340;
+			
+			// aapt resource value: 0x7f0602b5
+			public const int txtPnr = 2131100341;
+			
+			// aapt resource value: 0x7f0602b6
+			public const int txtpwd_Agentid = 2131100342;
+			
+			// aapt resource value: 0x7f0602b7
+			public const int txtpwd_ConfirmPassword = 2131100343;
+			
+			// aapt resource value: 0x7f0602b8
+			public const int txtpwd_Email = 2131100344;
+			
+			// aapt resource value: 0x7f0602b9
+			public const int txtpwd_MobileNo = 2131100345;
+			
+			// aapt resource value: 0x7f0602ba
+			public const int txtpwd_Password = 2131100346;
+			
+			// aapt resource value: 0x7f0602bb
+			public const int txtRefundableR = 2131100347;
+			
+			// aapt resource value: 0x7f0602bc
+			public const int txtrefunoabable = 2131100348;
+			
+			// aapt resource value: 0x7f0602bd
+			public const int txtRoute = 2131100349;
+			
+			// aapt resource value: 0x7f0602be
+			public const int txtStatus = 2131100350;
+			
+			// aapt resource value: 0x7f0602bf
+			public const int txtTimeR = 2131100351;
+			
+			// aapt resource value: 0x7f0602c0
+			public const int txtTotal = 2131100352;
+			
+			// aapt resource value: 0x7f0602c1
+			public const int txtTripType = 2131100353;
+			
+			// aapt resource value: 0x7f0602c2
+			public const int txtVc = 2131100354;
+			
+			// aapt resource value: 0x7f0602c3
+			public const int UploadBtn = 2131100355;
+			
+			// aapt resource value: 0x7f0602c4
+			public const int uploadDate = 2131100356;
+			
+			// aapt resource value: 0x7f0602c5
+			public const int uploadMode = 2131100357;
+			
+			// aapt resource value: 0x7f0602c6
+			public const int welcomeNote = 2131100358;
+			
 			static Id()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -3809,6 +4544,114 @@ namespace b2bMobile
 			// aapt resource value: 0x7f030030
 			public const int UtilityReport = 2130903088;
 			
+			// aapt resource value: 0x7f030031
+			public const int ActivityDeal = 2130903089;
+			
+			// aapt resource value: 0x7f030032
+			public const int ActivityDealIntl = 2130903090;
+			
+			// aapt resource value: 0x7f030033
+			public const int ActivityDealSheet = 2130903091;
+			
+			// aapt resource value: 0x7f030034
+			public const int Agentlogin = 2130903092;
+			
+			// aapt resource value: 0x7f030035
+			public const int AgentTicektReport = 2130903093;
+			
+			// aapt resource value: 0x7f030036
+			public const int CardPaymentLayout = 2130903094;
+			
+			// aapt resource value: 0x7f030037
+			public const int CreditLimitLayout = 2130903095;
+			
+			// aapt resource value: 0x7f030038
+			public const int CustomTab = 2130903096;
+			
+			// aapt resource value: 0x7f030039
+			public const int DashBoard = 2130903097;
+			
+			// aapt resource value: 0x7f03003a
+			public const int DealSheetlayout = 2130903098;
+			
+			// aapt resource value: 0x7f03003b
+			public const int DTH = 2130903099;
+			
+			// aapt resource value: 0x7f03003c
+			public const int FilterList = 2130903100;
+			
+			// aapt resource value: 0x7f03003d
+			public const int Flight_Filter_Grid_Item = 2130903101;
+			
+			// aapt resource value: 0x7f03003e
+			public const int FlightList = 2130903102;
+			
+			// aapt resource value: 0x7f03003f
+			public const int FlightSearchResults = 2130903103;
+			
+			// aapt resource value: 0x7f030040
+			public const int FlightSelected = 2130903104;
+			
+			// aapt resource value: 0x7f030041
+			public const int Home = 2130903105;
+			
+			// aapt resource value: 0x7f030042
+			public const int llflightsummary = 2130903106;
+			
+			// aapt resource value: 0x7f030043
+			public const int lstSearchResult1 = 2130903107;
+			
+			// aapt resource value: 0x7f030044
+			public const int menu = 2130903108;
+			
+			// aapt resource value: 0x7f030045
+			public const int MyTextView = 2130903109;
+			
+			// aapt resource value: 0x7f030046
+			public const int paxExp = 2130903110;
+			
+			// aapt resource value: 0x7f030047
+			public const int paxheadsrow = 2130903111;
+			
+			// aapt resource value: 0x7f030048
+			public const int paxInfo = 2130903112;
+			
+			// aapt resource value: 0x7f030049
+			public const int ProfileLayout = 2130903113;
+			
+			// aapt resource value: 0x7f03004a
+			public const int Register = 2130903114;
+			
+			// aapt resource value: 0x7f03004b
+			public const int report_layout = 2130903115;
+			
+			// aapt resource value: 0x7f03004c
+			public const int ReportRow = 2130903116;
+			
+			// aapt resource value: 0x7f03004d
+			public const int Reports = 2130903117;
+			
+			// aapt resource value: 0x7f03004e
+			public const int SearchResults = 2130903118;
+			
+			// aapt resource value: 0x7f03004f
+			public const int SimpleListItem1 = 2130903119;
+			
+			// aapt resource value: 0x7f030050
+			public const int ThankLayout = 2130903120;
+			
+			// aapt resource value: 0x7f030051
+			public const int UploadAmountReport = 2130903121;
+			
+			// aapt resource value: 0x7f030052
+			public const int UtilityFormPageLayout = 2130903122;
+			
+			// aapt resource value: 0x7f030053
+			public const int UtilityLayout = 2130903123;
+			
+			// aapt resource value: 0x7f030054
+			public const int UtilityRechargeReport = 2130903124;
+			
 			static Layout()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -3833,6 +4676,21 @@ namespace b2bMobile
 			
 			// aapt resource value: 0x7f0c0003
 			public const int othermainmenu = 2131492867;
+			
+			// aapt resource value: 0x7f0c0004
+			public const int actionbarmenu = 2131492868;
+			
+			// aapt resource value: 0x7f0c0005
+			public const int MainMenu = 2131492869;
+			
+			// aapt resource value: 0x7f0c0006
+			public const int menu = 2131492870;
+			
+			// aapt resource value: 0x7f0c0007
+			public const int menuItems = 2131492871;
+			
+			// aapt resource value: 0x7f0c0008
+			public const int mymenu = 2131492872;
 			
 			static Menu()
 			{

@@ -14,7 +14,6 @@ using Android.Graphics.Drawables;
 using Android.Graphics;
 using System.IO;
 using System.Text;
-using Android.Telephony;
 using Android.Text;
 
 

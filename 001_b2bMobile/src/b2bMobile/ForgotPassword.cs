@@ -9,7 +9,7 @@ using Android.Graphics.Drawables;
 using Android.Graphics;
 using Android.Text;
 using System.Threading;
-using Utility;
+using static b2bMobile.Utility;
 using b2bMobile;
 using Android.Util;
 

@@ -8,7 +8,7 @@ using Android.OS;
 using Android.Graphics.Drawables;
 using Android.Graphics;
 using System.Threading;
-using Utility;
+using static b2bMobile.Utility;
 using b2bMobile;
 using Android.Preferences;
 

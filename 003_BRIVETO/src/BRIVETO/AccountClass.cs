@@ -83,4 +83,44 @@ namespace BRIVETO
         public string OriginalAmount { get; set; }
         public string PaymentStatus { get; set; }
     }
+    public class PGDtails
+    {
+        public string MerchantID { get; set; }
+        public string ME_TxnID { get; set; }
+        public string ME_ReturnURLfrom { get; set; }
+        public string PostUrl { get; set; }
+        public string Version { get; set; }
+        public string API_KEY { get; set; }
+        public string MerchToken { get; set; }
+        public string MerchType { get; set; }
+        public string TxnType { get; set; }
+        public string ME_OrderID { get; set; }
+        public string CurrencyCode { get; set; }
+        public string CountryCode { get; set; }
+        public string ShipAddress1 { get; set; }
+        public string ShipAddress2 { get; set; }
+        public string ShipAddress3 { get; set; }
+        public string ShipCity { get; set; }
+        public string ShipZipCode { get; set; }
+        public string ShipState { get; set; }
+        public string ShipCountry { get; set; }
+        public string BillAddress1 { get; set; }
+        public string BillAddress2 { get; set; }
+        public string BillAddress3 { get; set; }
+        public string BillCity { get; set; }
+        public string BillZipCode { get; set; }
+        public string BillState { get; set; }
+        public string BillCountry { get; set; }
+        public string CustomerEmail { get; set; }
+        public string CustomerMobile { get; set; }
+        public string PayMedium { get; set; }
+    }
+    public class UploadReport
+    {
+        public string Date { get; set; }
+        public string Time { get; set; }
+        public string ModeOfPayment { get; set; }
+        public string Amount { get; set; }
+        public string Status { get; set; }
+    }
 }

@@ -14,14 +14,12 @@ using Android.OS;
 using Android.Graphics;
 using Android.Text;
 using b2bMobile;
-using b2bMobile.AgentRef;
 using System.Diagnostics;
 using Android.Graphics.Drawables;
-using Android.Provider;
 using b2bMobile.LNBREF;
 using Android.Preferences;
 using Newtonsoft.Json;
-using Utility = BRIVETO.Utility;
+using Utility = b2bMobile.Utility;
 
 namespace b2bMobile.Agent
 {

@@ -11,7 +11,6 @@ using BRIVETO;
 
 using System.IO;
 using System.Web;
-using b2bMobile.AgentRef;
 
 using System.Text;
 using System.Net.NetworkInformation;

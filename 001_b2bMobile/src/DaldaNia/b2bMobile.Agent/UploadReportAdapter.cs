@@ -4,10 +4,8 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using Android.OS;
-using b2bMobile.AgentRef;
 using Android.Graphics;
 using Android.Graphics.Drawables;
-using Android.Provider;
 
 
 using System.Web;

@@ -5,7 +5,6 @@ using Android.OS;
 using Android.Views;
 using Android.Graphics.Drawables;
 using Android.Widget;
-using Android.Views.InputMethods;
 using Newtonsoft.Json;
 using BRIVETO;
 using com.alliance.calendar;

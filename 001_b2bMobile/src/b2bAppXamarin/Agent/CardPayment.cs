@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using Newtonsoft.Json;
 using b2bMobile.LNBREF;
 using Android.Content;
-using Refractored.XamControls;
 using BRIVETO;
 using Android.Graphics;
 using Android.Preferences;

@@ -2,13 +2,11 @@ using Android.App;
 using Android.Content.PM;
 using Android.Graphics.Drawables;
 using Android.OS;
-using Android.Telephony;
 using Android.Widget;
 using System;
 using Newtonsoft.Json;
 using b2bMobile.LNBREF;
 using Android.Content;
-using Refractored.XamControls;
 using BRIVETO;
 using Android.Graphics;
 

@@ -7,8 +7,6 @@ using System;
 using Newtonsoft.Json;
 using b2bMobile.LNBREF;
 using Android.Content;
-using Refractored.XamControls;
-using BRIVETO;
 using Android.Graphics;
 using Android.Preferences;
 

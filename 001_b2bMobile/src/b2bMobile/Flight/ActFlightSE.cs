@@ -7,7 +7,6 @@ using Android.Graphics;
 using Android.Content;
 using Android.Net;
 using Android.Runtime;
-using Android.Provider;
 using System.Xml.Serialization;
 using Android.Views;
 using com.alliance.calendar;

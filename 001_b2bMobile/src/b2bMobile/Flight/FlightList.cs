@@ -14,7 +14,7 @@ using LegacyBar.Library.BarBase;
 using Newtonsoft.Json;
 using RangeSlider;
 using Android.Graphics.Drawables;
-using Utility;
+using static b2bMobile.Utility;
 namespace b2bMobile.Flight
 {
     [Activity(Label = "FlightList", ScreenOrientation = ScreenOrientation.Portrait, Theme = "@style/CustomTheme")]

@@ -6,16 +6,12 @@ using Android.App;
 using Android.Content;
 using Android.Graphics;
 using Android.Graphics.Drawables;
-using Android.Media;
 using Android.OS;
 using Android.Runtime;
 using Android.Views;
-using Android.Views.InputMethods;
 using Android.Webkit;
 using Android.Widget;
-using Android.Telephony;
 using Android.Preferences;
-using Java.Util;
 using BRIVETO;
 using Newtonsoft.Json;
 

@@ -373,7 +373,7 @@ namespace b2bMobile.Flight
             {
                 if (etcircle.Text.Length > 2)
                 {
-                    ArrayAdapter adapter = new ArrayAdapter(this, Resource.Layout.SimpleListItem1, AutoComplete.cityArr(etcircle.Text));
+                    ArrayAdapter adapter = new ArrayAdapter(this, Resource.Layout.SimpleListItem1, AutoComplete.returnCityArray(etcircle.Text));
                     listViewcircle.Adapter = (IListAdapter)adapter;
                 }
 

@@ -13,7 +13,6 @@ using Android.Graphics.Drawables;
 using Newtonsoft.Json;
 using System.Threading;
 using b2bMobile.LNBREF;
-using Android.Locations;
 
 namespace b2bMobile.Flight
 {
