@@ -1,0 +1,71 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using Xunit;
+
+namespace b2bMobile.Tests
+{
+    /// <summary>The server stand-in, started in-process on a free port for all the tests.</summary>
+    public class ServerFixture : IDisposable
+    {
+        public readonly string Address;
+        public readonly Server.B2BServer Server;
+
+        public ServerFixture()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            var port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            Address = "http://127.0.0.1:" + port + "/";
+            Server = new Server.B2BServer(Address, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data.json"));
+            Server.Start();
+        }
+
+        public void Dispose() { Server.Stop(); }
+    }
+
+    [CollectionDefinition("app")]
+    public class AppCollection : ICollectionFixture<ServerFixture> { }
+
+    /// <summary>Runs the app on the device, fed the commands, and gives what it printed.</summary>
+    public static class Device
+    {
+        public static Output Run(ServerFixture server, params string[] commands)
+        {
+            var exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Device.exe");
+            var start = new ProcessStartInfo("mono", "\"" + exe + "\" --server " + server.Address)
+            {
+                UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true,
+                WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory
+            };
+            using (var p = Process.Start(start))
+            {
+                p.StandardInput.Write(string.Join("\n", commands) + "\n");
+                p.StandardInput.Close();
+                var text = p.StandardOutput.ReadToEnd();
+                p.WaitForExit();
+                return new Output(text, p.ExitCode);
+            }
+        }
+
+        public static readonly string[] SignIn = { "type txtAgntLogin_Username AG1001", "type txtAgntLogin_Password demo@123", "tap btnAgntLogin_login" };
+
+        public static string[] SignedIn(params string[] commands) { return SignIn.Concat(commands).ToArray(); }
+    }
+
+    public class Output
+    {
+        public readonly string Text;
+        public readonly int ExitCode;
+        public Output(string text, int exitCode) { Text = text; ExitCode = exitCode; }
+
+        /// <summary>The screen printed after the last command.</summary>
+        public string Last { get { var i = Text.LastIndexOf("\n$ "); return i < 0 ? Text : Text.Substring(i + 1); } }
+
+        public override string ToString() { return Text; }
+    }
+}
