@@ -26,7 +26,7 @@ namespace b2bMobile.Flight
         private List<FlightSearchResults> objFLRSorted = new List<FlightSearchResults>();
         private GridView gvFilter;
         private GridView gvfltResult;
-        private float _maxVal;
+        private float _maxVal = float.MaxValue;
         private float _minVal;
         private RelativeLayout rlFilter;
         private TextView tvMin;
@@ -101,7 +101,7 @@ namespace b2bMobile.Flight
                                 gvfltResult.SetSelection(e.Position);
                                 View v = e.View;
                                 v.SetBackgroundColor(Color.LightBlue);
-                                TextView hidLineNumber = (TextView)v.FindViewById(Resource.Id.hiddenLineNumber);
+                                TextView hidLineNumber = (TextView)v.FindViewById(Resource.Id.textView11);
                                 objF = GetFlight(Convert.ToInt16(hidLineNumber.Text))[0];
                                 resourceId = (int)typeof(Resource.Drawable).GetField("sm" + objF.MarketingCarrier).GetValue(null);
                                 txtDeprt.Text = objF.DepartureTime + System.Environment.NewLine + objF.Stops;
@@ -113,6 +113,11 @@ namespace b2bMobile.Flight
                                 imgFlt.SetImageResource(resourceId);
                             };
                             _listairLineName = _listairLineName == null ? (objFLR[0].Select(x => x.ValiDatingCarrier).Distinct()).ToList<string>() : _listairLineName;
+                            rlFilter = FindViewById<RelativeLayout>(Resource.Id.rlFilter);
+                            gvFilter = FindViewById<GridView>(Resource.Id.gvFilter);
+                            gvFilter.Adapter = new FilterAdapter(this, _listairLineName);
+                            rangeSlideView.LeftValueChanged += HandleLeftValueChanged;
+                            rangeSlideView.RightValueChanged += HandleRightValueChanged;
                             TableRow tbtnSelectFlight = (TableRow)FindViewById(Resource.Id.tblbtnSelect);
                             tbtnSelectFlight.Click += delegate
                             {
@@ -158,8 +163,7 @@ namespace b2bMobile.Flight
         private void HandleRightValueChanged(float value)
         {
             _maxVal = value;
-            objFLRSorted = objFLRSorted.Count() == 0 ? objFLR[0].ToList() : objFLRSorted;
-            objFLRSorted = objFLRSorted.Where(x => x.TotalFare < _maxVal).ToList();
+            objFLRSorted = objFLR[0].Where(x => x.TotalFare > _minVal && x.TotalFare < _maxVal).OrderBy(x => x.TotalFare).ToList();
             gvfltResult.Adapter = new FlightAdapter(this, objFLRSorted,"O");
             rlFilter.Visibility = ViewStates.Gone;
         }
@@ -167,8 +171,7 @@ namespace b2bMobile.Flight
         private void HandleLeftValueChanged(float value)
         {
             _minVal = value;
-            objFLRSorted = objFLRSorted.Count() == 0 ? objFLR[0].ToList() : objFLRSorted;
-            objFLRSorted = objFLRSorted.Where(x => x.TotalFare > _minVal).ToList();
+            objFLRSorted = objFLR[0].Where(x => x.TotalFare > _minVal && x.TotalFare < _maxVal).OrderBy(x => x.TotalFare).ToList();
             gvfltResult.Adapter = new FlightAdapter(this, objFLRSorted,"O");
             rlFilter.Visibility = ViewStates.Gone;
         }

@@ -106,7 +106,7 @@ namespace b2bMobile.Flight
 
                 Object o = objc;
 
-                if (o.ToString().IndexOf("tableTdept") > 0)
+                if (o.ToString().IndexOf("TableRow01D") > 0)
                 {
                     isDept = true;
                     ActionBar.Title = "Departure Date";

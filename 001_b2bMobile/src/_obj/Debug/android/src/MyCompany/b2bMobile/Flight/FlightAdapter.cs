@@ -36,7 +36,7 @@ namespace b2bMobile.Flight
         {
             get
             {
-                return objFLR.Max(x => x.LineNumber);
+                return _strJtype != "R" ? objFLR.Count : objFLR.Max(x => x.LineNumber);
             }
         }
 
