@@ -30,6 +30,9 @@ namespace Device
                 WebRequest.RegisterPrefix("http://" + host, local);
                 WebRequest.RegisterPrefix("https://" + host, local);
             }
+            // The device's locale, as an Android phone set to English (United States).
+            System.Globalization.CultureInfo.DefaultThreadCurrentCulture = new System.Globalization.CultureInfo("en-US");
+            System.Threading.Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.DefaultThreadCurrentCulture;
             AppDomain.CurrentDomain.UnhandledException += (s, e) => { Fatal((Exception)e.ExceptionObject); };
             var device = new Screen(typeof(b2bMobile.Misc).Assembly);
             var launcher = device.App.GetTypes().First(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
