@@ -38,6 +38,9 @@ namespace b2bMobile.Tests
             Assert.Contains("TextView txtarrdate: \"" + DateTime.Parse(Back).AddDays(1).Day + "\"", dates.Last);
             var infants = Run(server, SignedIn("tap btnFlight", "tap infantplus", "tap infantplus"));
             Assert.Contains("TextView tvInfantCount: \"1\"", infants.Last);
+            var airline = Run(server, Search("tap tvOneway", "tap txtId565Airline", "item circleAirline 1", "tap btnSearch"));
+            Assert.Contains("\"Search Result\" \"1 Results\"", airline.Last);
+            Assert.Contains("TextView textView4: \"6E-2134\"", airline.Last);
         }
 
         [Fact]

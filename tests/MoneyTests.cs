@@ -47,8 +47,8 @@ namespace b2bMobile.Tests
         {
             var run = Run(server, SignedIn("menu MenuUpload", "type AmountTxt 2500", "tap UploadBtn", "tap Button_Dismiss", "select DepositeTypeSpinner 1", "tap UploadBtn",
                 "tap Button_Dismiss", "type DepositeCity Delhi", "tap UploadBtn", "tap Button_Dismiss", "select OfficeSpinner 1", "type ConcernPerson Amit", "type RemarkTxt cash",
-                "tap radioadjustment", "tap UploadBtn", "tap Button_Dismiss", "select DepositeTypeSpinner 2", "tap UploadBtn", "tap Button_Dismiss", "select BankSpinner 2",
-                "type AmountTxt 700", "type ChequeNoTxt 445566", "type BankName Canara", "type BankAreaCode 110", "type RemarkTxt cheque", "tap UploadBtn", "tap Button_Dismiss",
+                "tap radioadjustment", "tap UploadBtn", "tap Button_Dismiss", "select DepositeTypeSpinner 2", "type AmountTxt 700", "tap UploadBtn", "tap Button_Dismiss", "select BankSpinner 2",
+                "type ChequeNoTxt 445566", "type BankName Canara", "type BankAreaCode 110", "type RemarkTxt cheque", "tap btnchq", "date 2026-12-01", "tap UploadBtn", "tap Button_Dismiss",
                 "back", "tap btnReport", "tap btnUploadAmountReport"));
             Assert.Contains("tvmsg: \"Please select payment mode\"", run.Text);
             Assert.Contains("tvmsg: \"Please enter deposite city.\"", run.Text);

@@ -82,7 +82,7 @@ namespace Device
         bool Settle(TextWriter output)
         {
             var quiet = 0;
-            for (var waited = 0; quiet < 8 && waited < 30000 && Host.Crash == null; waited += 25)
+            for (var waited = 0; quiet < 12 && waited < 30000 && Host.Crash == null; waited += 25)
             {
                 Thread.Sleep(25);
                 quiet = Host.Busy ? 0 : quiet + 1;
