@@ -60,7 +60,7 @@ namespace Android.Widget
         {
             // The framework's own row layouts are a plain TextView; the app's are read from its resources.
             var view = Host.KindOf(resource) == "Layout" ? LayoutInflater.From(context).Inflate(resource, null) : new TextView(context);
-            var text = view as TextView ?? view.Find(Android.Resource.Id.Text1) as TextView;
+            var text = (TextView)view;
             text.Text = Convert.ToString(items[position]);
             return view;
         }

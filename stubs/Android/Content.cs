@@ -47,7 +47,7 @@ namespace Android.Content
 
     public class Context : Java.Lang.Object
     {
-        public virtual void StartActivity(Intent intent) { Host.StartActivity(this, intent); }
+        public virtual void StartActivity(Intent intent) { Host.StartActivity(intent); }
         public Android.Content.Res.Resources Resources { get; } = new Android.Content.Res.Resources();
 
         public object GetSystemService(string name)

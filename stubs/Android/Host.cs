@@ -80,7 +80,7 @@ namespace Android.Runtime
             get { lock (Lock) return working > 0 || Dialogs.Any(d => d is ProgressDialog); }
         }
 
-        public static void StartActivity(Context from, Intent intent)
+        public static void StartActivity(Intent intent)
         {
             OnUi(() =>
             {
@@ -112,8 +112,7 @@ namespace Android.Runtime
             {
                 if (names != null) return names;
                 var map = new Dictionary<int, KeyValuePair<string, string>>();
-                var resource = App.GetTypes().First(t => t.Name == "Resource" && t.DeclaringType == null && t.GetMethod("UpdateIdValues") != null);
-                foreach (var kind in resource.GetNestedTypes())
+                foreach (var kind in ResourceClass.GetNestedTypes())
                 {
                     if (kind.Name == "Styleable") continue;
                     foreach (var f in kind.GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => f.FieldType == typeof(int)))
@@ -121,6 +120,12 @@ namespace Android.Runtime
                 }
                 return names = map;
             }
+        }
+
+        /// <summary>The app's R: the top-level Resource class with UpdateIdValues.</summary>
+        public static Type ResourceClass
+        {
+            get { return App.GetTypes().FirstOrDefault(t => t.Name == "Resource" && t.DeclaringType == null && t.GetMethod("UpdateIdValues") != null); }
         }
 
         public static string KindOf(int id) { KeyValuePair<string, string> n; return Names.TryGetValue(id, out n) ? n.Key : null; }

@@ -102,7 +102,7 @@ namespace Android.Runtime
         {
             if (done || Host.App == null) return;
             done = true;
-            var resource = Host.App.GetTypes().FirstOrDefault(t => t.Name == "Resource" && t.DeclaringType == null && t.GetMethod("UpdateIdValues") != null);
+            var resource = Host.ResourceClass;
             if (resource != null) resource.GetMethod("UpdateIdValues").Invoke(null, null);
         }
     }
@@ -113,7 +113,6 @@ namespace Android
     /// <summary>The framework's own resource ids the app names.</summary>
     public static class Resource
     {
-        public static class Id { public const int Text1 = 16908308; }
         public static class Layout
         {
             public const int SimpleListItem1 = 17367043;

@@ -176,7 +176,6 @@ namespace Android.Widget
     }
     public class RelativeLayout : ViewGroup { public RelativeLayout(Context context) : base(context) { } }
     public class FrameLayout : ViewGroup { public FrameLayout(Context context) : base(context) { } }
-    public class ScrollView : FrameLayout { public ScrollView(Context context) : base(context) { } }
     public class TableLayout : LinearLayout { public TableLayout(Context context) : base(context) { } }
     public class TableRow : LinearLayout { public TableRow(Context context) : base(context) { } }
     public class RadioGroup : LinearLayout

@@ -63,7 +63,7 @@ namespace Device
         /// <summary>Starts the activity, then runs each command line; false when the app crashed.</summary>
         public bool Run(Type launcher, TextReader input, TextWriter output)
         {
-            Host.StartActivity(null, new Intent(null, launcher));
+            Host.StartActivity(new Intent(null, launcher));
             if (!Settle(output)) return false;
             string line;
             while ((line = input.ReadLine()) != null)
@@ -142,7 +142,7 @@ namespace Device
                 case "start":
                     var type = App.GetType(arg);
                     if (type == null) throw new DeviceException("no activity " + arg);
-                    Host.StartActivity(null, new Intent(null, type));
+                    Host.StartActivity(new Intent(null, type));
                     break;
                 case "show": break;
                 default: throw new DeviceException("unknown command " + parts[0]);

@@ -11,8 +11,6 @@ namespace LegacyBar.Library.BarBase
     /// <summary>LegacyBar's activity base: an Activity whose action bar the app fills.</summary>
     public class LegacyBarActivity : Android.App.Activity
     {
-        public LegacyBarActivity() { MenuId = -1; }
-        public int MenuId { get; set; }
     }
 }
 
