@@ -32,6 +32,18 @@ namespace b2bMobile.Tests
         }
 
         [Fact]
+        public void RechargeReportSaysNoRecordOnlyWhenThereIsNone()
+        {
+            var run = Run(server, "type txtAgntLogin_Username AG1002", "type txtAgntLogin_Password north@123", "tap btnAgntLogin_login", "tap btnReport", "tap btnUtilityReport",
+                "button OK", "back", "back", "back", "tap btnRecharge", "item gridviewRecharge 1", "type etMsNo 9123456780", "type etAmount 99", "tap btnDone", "button OK",
+                "tap Button_Dismiss", "back", "back", "tap btnReport", "tap btnUtilityReport");
+            Assert.Contains("$ tap btnUtilityReport\n== b2bMobile.UtilityRechargeReport", run.Text);
+            Assert.Contains("dialog: \"Message\" \"No Record Found\" [OK]", run.Text);
+            Assert.Contains("TextView tvOrderid: \"9123456780\"", run.Last);
+            Assert.DoesNotContain("dialog:", run.Last);
+        }
+
+        [Fact]
         public void DthAndBroadbandSendTheirServiceAndOperatorCode()
         {
             var run = Run(server, SignedIn("tap btnRecharge", "tab 1", "item gridviewRecharge 4", "type etMsNo 1234567", "type etAmount 300", "tap btnDone", "button OK",

@@ -38,7 +38,7 @@ namespace b2bMobile
 				System.Collections.Generic.List<BRIVETO.UtilityReport> UReport = (JsonConvert.DeserializeObject(ResJSON,typeof(System.Collections.Generic.List<BRIVETO.UtilityReport>) )) as List<BRIVETO.UtilityReport>;
 				GridView gridview = FindViewById<GridView>(Resource.Id.gridview_utilityReport);
 				gridview.Adapter = new UtilityReportAdapter(this,UReport); 
-				if(UReport.Count == 1)
+				if(UReport.Count == 0)
 				{
 					Android.App.AlertDialog.Builder builder1 = new Android.App.AlertDialog.Builder(this);
 					Android.App.AlertDialog alertdialog = builder1.Create();
