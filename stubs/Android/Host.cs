@@ -92,12 +92,9 @@ namespace Android.Runtime
                 if ((intent.Flags & ActivityFlags.ClearTop) != 0)
                 {
                     var existing = Activities.FindLastIndex(x => x.GetType() == intent.Component);
+                    // Standard launch mode: the activity found is finished too and started anew.
                     if (existing >= 0)
-                    {
-                        while (Activities.Count > existing + 1) Activities.Last().Finish();
-                        Activities[existing].Intent = intent;
-                        return;
-                    }
+                        while (Activities.Count > existing) Activities.Last().Finish();
                 }
                 var activity = (Activity)Activator.CreateInstance(intent.Component);
                 activity.Intent = intent;
