@@ -52,7 +52,12 @@ namespace b2bMobile.Tests
             }
         }
 
-        public static readonly string[] SignIn = { "type txtAgntLogin_Username AG1001", "type txtAgntLogin_Password demo@123", "tap btnAgntLogin_login" };
+        public static string[] SignedInAs(string agentId, string password, params string[] commands)
+        {
+            return new[] { "type txtAgntLogin_Username " + agentId, "type txtAgntLogin_Password " + password, "tap btnAgntLogin_login" }.Concat(commands).ToArray();
+        }
+
+        public static readonly string[] SignIn = SignedInAs("AG1001", "demo@123");
 
         public static string[] SignedIn(params string[] commands) { return SignIn.Concat(commands).ToArray(); }
     }

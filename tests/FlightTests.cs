@@ -125,11 +125,10 @@ namespace b2bMobile.Tests
         [Fact]
         public void RefusedBookingShowsTheServersMessageAndAgentWithoutTicketsGetsNone()
         {
-            var signIn = new[] { "type txtAgntLogin_Username AG1002", "type txtAgntLogin_Password north@123", "tap btnAgntLogin_login" };
-            var none = Run(server, signIn.Concat(new[] { "tap btnReport", "tap btnNavFlights" }).ToArray());
+            var none = Run(server, SignedInAs("AG1002", "north@123", "tap btnReport", "tap btnNavFlights"));
             Assert.Contains("dialog: \"Message\" \"No Record Found\" [OK]", none.Last);
-            var run = Run(server, signIn.Concat(new[] { "tap btnFlight", "tap tvOneway", "tap btnSearch", "tap tblbtnSelect", "tap tablehead", "item gvObject 0",
-                "type fname Anita", "type lname Rao", "tap savepax", "type etmailid anita@example.com", "type etphone 9810000002", "tap Button01" }).ToArray());
+            var run = Run(server, SignedInAs("AG1002", "north@123", "tap btnFlight", "tap tvOneway", "tap btnSearch", "tap tblbtnSelect", "tap tablehead", "item gvObject 0",
+                "type fname Anita", "type lname Rao", "tap savepax", "type etmailid anita@example.com", "type etphone 9810000002", "tap Button01"));
             Assert.Contains("TextView tvmessage: \"Booking failed: your balance is not sufficient", run.Last);
         }
     }

@@ -1,4 +1,3 @@
-using System.Linq;
 using Xunit;
 using static b2bMobile.Tests.Device;
 
@@ -34,9 +33,9 @@ namespace b2bMobile.Tests
         [Fact]
         public void RechargeReportSaysNoRecordOnlyWhenThereIsNone()
         {
-            var run = Run(server, "type txtAgntLogin_Username AG1002", "type txtAgntLogin_Password north@123", "tap btnAgntLogin_login", "tap btnReport", "tap btnUtilityReport",
+            var run = Run(server, SignedInAs("AG1002", "north@123", "tap btnReport", "tap btnUtilityReport",
                 "button OK", "back", "back", "back", "tap btnRecharge", "item gridviewRecharge 1", "type etMsNo 9123456780", "type etAmount 99", "tap btnDone", "button OK",
-                "tap Button_Dismiss", "back", "back", "tap btnReport", "tap btnUtilityReport");
+                "tap Button_Dismiss", "back", "back", "tap btnReport", "tap btnUtilityReport"));
             Assert.Contains("$ tap btnUtilityReport\n== b2bMobile.UtilityRechargeReport", run.Text);
             Assert.Contains("dialog: \"Message\" \"No Record Found\" [OK]", run.Text);
             Assert.Contains("TextView tvOrderid: \"9123456780\"", run.Last);
@@ -77,7 +76,7 @@ namespace b2bMobile.Tests
         [Fact]
         public void UploadChoiceIsHiddenForOtherDistributorsWhoHaveNoUploads()
         {
-            var run = Run(server, "type txtAgntLogin_Username AG1002", "type txtAgntLogin_Password north@123", "tap btnAgntLogin_login", "menu MenuUpload", "back", "tap btnReport", "tap btnUploadAmountReport");
+            var run = Run(server, SignedInAs("AG1002", "north@123", "menu MenuUpload", "back", "tap btnReport", "tap btnUploadAmountReport"));
             Assert.DoesNotContain("radioGroup", run.Text);
             Assert.Contains("dialog: \"Message\" \"No Record Found\" [OK]", run.Last);
         }
