@@ -105,8 +105,7 @@ namespace Android.App
         public Tab SelectedTab { get { return selected; } }
 
         public void SetBackgroundDrawable(Drawable d) { Background = d; }
-        public Drawable StackedBackground { get; private set; }
-        public void SetStackedBackgroundDrawable(Drawable d) { StackedBackground = d; }
+        public void SetStackedBackgroundDrawable(Drawable d) { }
         public void SetHomeButtonEnabled(bool enabled) { HomeButtonEnabled = enabled; }
         public Tab NewTab() { return new Tab(activity); }
         public Tab GetTabAt(int index) { return tabs[index]; }
