@@ -42,6 +42,7 @@ namespace b2bMobile
             TextView txtHead = (TextView)convertView.FindViewById(Resource.Id.ket);
             TextView txtPAXIDEN = (TextView)convertView.FindViewById(Resource.Id.pctype);
             txtHead.Hint = item.PAXIDEN + " Details";
+            txtHead.Text = item.PAXDETAILS;
             txtPAXIDEN.Text = item.PAXIDEN;
             txtPAXIDEN.Clickable = false;
             txtPAXIDEN.Visibility = global::Android.Views.ViewStates.Gone;
@@ -160,7 +161,7 @@ namespace b2bMobile
                     {
                         PaxLayout.Visibility = global::Android.Views.ViewStates.Visible;
 
-                        View v = gvObject.GetChildAt(args.Position);
+                        View v = args.View;
                         ket = v.FindViewById<TextView>(Resource.Id.ket);
                         TextView txt = v.FindViewById<TextView>(Resource.Id.pctype);
                         PT = FindViewById<TextView>(Resource.Id.paxtype);
@@ -254,7 +255,7 @@ namespace b2bMobile
                             DateTime dtdob = DateTime.Parse(dob.Text.Split('/')[2] + "-" + dob.Text.Split('/')[1] + "-" + dob.Text.Split('/')[0]);
                             DateTime todate = DateTime.Now;
                             TimeSpan difference = todate.Subtract(dtdob);
-                            DateTime age = DateTime.MinValue + difference;
+                            DateTime age = difference.Ticks < 0 ? DateTime.MaxValue : DateTime.MinValue + difference;
 
                             DateTime dob1 = DateTime.Parse(dob.Text.Split('/')[2] + "-" + dob.Text.Split('/')[1] + "-" + dob.Text.Split('/')[0]);
                             DateTime curdate = DateTime.Now;
@@ -289,7 +290,7 @@ namespace b2bMobile
                             DateTime dtdob = DateTime.Parse(dob.Text.Split('/')[2] + "-" + dob.Text.Split('/')[1] + "-" + dob.Text.Split('/')[0]);
                             DateTime todate = DateTime.Now;
                             TimeSpan difference = todate.Subtract(dtdob);
-                            DateTime age = DateTime.MinValue + difference;
+                            DateTime age = difference.Ticks < 0 ? DateTime.MaxValue : DateTime.MinValue + difference;
                             
                             DateTime dob1 = DateTime.Parse(dob.Text.Split('/')[2] + "-" + dob.Text.Split('/')[1] + "-" + dob.Text.Split('/')[0]);
                             DateTime curdate = DateTime.Now;
@@ -348,6 +349,7 @@ namespace b2bMobile
                         }
 
                         ket.Text = fulldate;
+                        objPaxNoArray.Find(p => p.PAXIDEN == PaxType).PAXDETAILS = fulldate;
                         PT.Text = "";
                         fname.Text = "";
                         lname.Text = "";
@@ -370,57 +372,50 @@ namespace b2bMobile
                         {
                             btnBook.Click += (object sender, System.EventArgs e) =>
                             {
-                                int count = gvObject.ChildCount;
-                                int first = gvObject.FirstVisiblePosition;
+                                int count = gvObject.Adapter.Count;
                                 PaxInformation objInfo = new PaxInformation();
                                 List<PaxInformation> objInfoList = new List<PaxInformation>();
                                 EditText EMAIL = FindViewById<EditText>(Resource.Id.etmailid);
                                 EditText Mobile = FindViewById<EditText>(Resource.Id.etphone);
                                 for (int r = 0; r < count; r++)
                                 {
-                                    int pos = first + r;
-                                    if (pos == r)
+                                    PaxNo pax = ((PaxAdapter)gvObject.Adapter)[r];
+                                    if (string.IsNullOrEmpty(pax.PAXDETAILS))
                                     {
-                                        View v = gvObject.GetChildAt(r);
-                                        TextView ketx = v.FindViewById<TextView>(Resource.Id.ket);
-                                        TextView paxtx = v.FindViewById<TextView>(Resource.Id.pctype);
-                                        if (ketx.Text == "")
-                                        {
-                                            Utility.CustomDialogFragment d = new Utility.CustomDialogFragment();
-                                            var trans = FragmentManager.BeginTransaction();
-                                            d.Arguments = new Bundle();
-                                            d.Arguments.PutString("msg", "Please select " + paxtx.Text + " information");
-                                            trans.Commit();
-                                            d.Show(FragmentManager, "dialog");
+                                        Utility.CustomDialogFragment d = new Utility.CustomDialogFragment();
+                                        var trans = FragmentManager.BeginTransaction();
+                                        d.Arguments = new Bundle();
+                                        d.Arguments.PutString("msg", "Please select " + pax.PAXIDEN + " information");
+                                        trans.Commit();
+                                        d.Show(FragmentManager, "dialog");
 
-                                            return;
-                                        }
-
-                                        string[] TypeGetInfo = ketx.Text.Split(',');
-                                        if (((string)TypeGetInfo[3]).ToString().Trim() != "N/A")
-                                        {
-                                            objInfo = new PaxInformation
-                                            {
-                                                TITLE = ((string)TypeGetInfo[0]).ToString(),
-                                                FNAME = ((string)TypeGetInfo[1]).ToString(),
-                                                LNAME = ((string)TypeGetInfo[2]).ToString(),
-                                                AGE = ((string)TypeGetInfo[3]).ToString(),
-                                                PAXTYPE = paxtx.Text.Substring(0,paxtx.Text.Length-1)
-                                            };
-                                        }
-                                        else
-                                        { 
-                                            objInfo = new PaxInformation
-                                            {
-                                                TITLE = ((string)TypeGetInfo[0]).ToString(),
-                                                FNAME = ((string)TypeGetInfo[1]).ToString(),
-                                                LNAME = ((string)TypeGetInfo[2]).ToString(),
-                                                AGE = "",
-                                                PAXTYPE = paxtx.Text.Substring(0, paxtx.Text.Length - 1)
-                                            };
-                                        }
-                                        objInfoList.Add(objInfo);
+                                        return;
                                     }
+
+                                    string[] TypeGetInfo = pax.PAXDETAILS.Split(',');
+                                    if (((string)TypeGetInfo[3]).ToString().Trim() != "N/A")
+                                    {
+                                        objInfo = new PaxInformation
+                                        {
+                                            TITLE = ((string)TypeGetInfo[0]).ToString(),
+                                            FNAME = ((string)TypeGetInfo[1]).ToString(),
+                                            LNAME = ((string)TypeGetInfo[2]).ToString(),
+                                            AGE = ((string)TypeGetInfo[3]).ToString(),
+                                            PAXTYPE = pax.PAXIDEN.Substring(0,pax.PAXIDEN.Length-1)
+                                        };
+                                    }
+                                    else
+                                    { 
+                                        objInfo = new PaxInformation
+                                        {
+                                            TITLE = ((string)TypeGetInfo[0]).ToString(),
+                                            FNAME = ((string)TypeGetInfo[1]).ToString(),
+                                            LNAME = ((string)TypeGetInfo[2]).ToString(),
+                                            AGE = "",
+                                            PAXTYPE = pax.PAXIDEN.Substring(0, pax.PAXIDEN.Length - 1)
+                                        };
+                                    }
+                                    objInfoList.Add(objInfo);
                                 }
                                 bool vres;
                                 vres = this.validation(EMAIL, EMAIL.Text, "Please enter email id");
@@ -454,32 +449,39 @@ namespace b2bMobile
                                 progress.Indeterminate = true;
                                 System.Threading.ThreadStart childref = new System.Threading.ThreadStart(() =>
                                     {
-                                        if (Trip.ToUpper() == "D")
+                                        try
                                         {
+                                            if (Trip.ToUpper() == "D")
+                                            {
 
-                                            InsertPax = Misc.serviceObject().MaterInsertDomestic(output, OBTrackId, IBTrackId, AgentId, FType, EMAIL.Text, Mobile.Text);
-                                            if (InsertPax == "MASTER ENTRY SUCESSFULL" && InsertPax != "")
-                                            {
-                                                BookingResponse = Misc.serviceObject().DomesticBooking(OBTrackId, IBTrackId, AgentId, FType);
-                                            }
-                                            else
-                                            {
-                                                BookingResponse = "Unable to process your booking request. Please try again";
-                                            }
+                                                InsertPax = Misc.serviceObject().MaterInsertDomestic(output, OBTrackId, IBTrackId, AgentId, FType, EMAIL.Text, Mobile.Text);
+                                                if (InsertPax == "MASTER ENTRY SUCESSFULL" && InsertPax != "")
+                                                {
+                                                    BookingResponse = Misc.serviceObject().DomesticBooking(OBTrackId, IBTrackId, AgentId, FType);
+                                                }
+                                                else
+                                                {
+                                                    BookingResponse = "Unable to process your booking request. Please try again";
+                                                }
                                             
 
-                                        }
-                                        else
-                                        {
-                                            InsertPax = Misc.serviceObject().MaterInsertInternational(output, OBTrackId, AgentId, FType, EMAIL.Text, Mobile.Text);
-                                            if (InsertPax == "MASTER ENTRY SUCESSFULL" && InsertPax != "")
-                                            {
-                                                BookingResponse = Misc.serviceObject().InternationalBooking(OBTrackId, AgentId, FType);
                                             }
                                             else
                                             {
-                                                BookingResponse = "Unable to process your booking request. Please try again";
+                                                InsertPax = Misc.serviceObject().MaterInsertInternational(output, OBTrackId, AgentId, FType, EMAIL.Text, Mobile.Text);
+                                                if (InsertPax == "MASTER ENTRY SUCESSFULL" && InsertPax != "")
+                                                {
+                                                    BookingResponse = Misc.serviceObject().InternationalBooking(OBTrackId, AgentId, FType);
+                                                }
+                                                else
+                                                {
+                                                    BookingResponse = "Unable to process your booking request. Please try again";
+                                                }
                                             }
+                                        }
+                                        catch (Exception)
+                                        {
+                                            BookingResponse = "Your booking may be confirm.Instead of trying again, please contact our call centre to avoid any inconvenience.";
                                         }
 
                                         Intent i = new Intent(this, typeof(Flight.TicketCopy));
@@ -552,6 +554,7 @@ namespace b2bMobile
                     gvObject.Visibility = global::Android.Views.ViewStates.Visible;
                     PaxPrimary.Visibility = global::Android.Views.ViewStates.Visible;
                     PaxLayout.Visibility = global::Android.Views.ViewStates.Gone;
+                    PT.Text = "";
                 }
                 else
                 {

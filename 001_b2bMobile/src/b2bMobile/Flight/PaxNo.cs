@@ -5,5 +5,6 @@ namespace b2bMobile
         public int PAXCNT { get; set; }
         public string PAXTYPE { get; set; }
         public string PAXIDEN { get; set; }
+        public string PAXDETAILS { get; set; }
     }
 }
