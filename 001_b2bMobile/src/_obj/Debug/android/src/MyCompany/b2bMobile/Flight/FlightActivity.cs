@@ -141,8 +141,11 @@ namespace b2bMobile.Flight
                     Intent PaxInfo = new Intent(inflater.Context, typeof(PaxInfo));
                     var pref = Android.Preferences.PreferenceManager.GetDefaultSharedPreferences(inflater.Context);
                     string strAgntID=pref.GetString("AgentId", "");
-                    _strJson = (_strJtype == "R") ? (_strJson + "INBOUNDCONTAININGBOOKING" + abc._strQueryR) : (_strJson);
-                        PaxInfo.PutExtra("SourceDest", objService.Pricing(_strJson, strAgntID));
+                    string strJson = (_strJtype == "R") ? (_strJson + "INBOUNDCONTAININGBOOKING" + abc._strQueryR) : (_strJson);
+                    var progressDialog = ProgressDialog.Show(inflater.Context, "", "Please wait...", true);
+                    new Thread(new ThreadStart(delegate
+                    {
+                        PaxInfo.PutExtra("SourceDest", objService.Pricing(strJson, strAgntID));
                         if (abc._strQueryR == "")
                         {
                             StartActivity(PaxInfo);
@@ -151,6 +154,8 @@ namespace b2bMobile.Flight
                         {
                             StartActivity(PaxInfo);
                         }                   
+                        progressDialog.Dismiss();
+                    })).Start();
                 };
 
                 return view;
