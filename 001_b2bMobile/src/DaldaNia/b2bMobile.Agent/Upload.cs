@@ -27,7 +27,7 @@ namespace b2bMobile.Agent
     public class Upload : Activity
     {
         const int DATE_DIALOG_ID = 0;
-        const int DATE_DIALOG_ID_CHQ = 0;
+        const int DATE_DIALOG_ID_CHQ = 1;
         private SynchronizationContext _context;
         private ProgressDialog progressDialog;
         String DepositeType = "";
@@ -61,7 +61,7 @@ namespace b2bMobile.Agent
                 btnchq = FindViewById<Button>(Resource.Id.btnchq);
                 btnchq.Click += delegate
                 {
-                    ShowDialog(DATE_DIALOG_ID);
+                    ShowDialog(DATE_DIALOG_ID_CHQ);
                 };
 
 
@@ -333,6 +333,10 @@ namespace b2bMobile.Agent
                                 progressDialog.Dismiss();
                                 cm.Show(FragmentManager, "dialog");
                             }
+                            if (result.ToUpper() != "SUCESSFULL")
+                            {
+                                return;
+                            }
                             RunOnUiThread(() =>
                             {
                                 spinner.SetSelection(0);
@@ -420,13 +424,21 @@ namespace b2bMobile.Agent
                 TLBANKDETAILS.Visibility = ViewStates.Gone;						 
                 AccTr.Visibility = ViewStates.Visible;
                 BranchNameTr.Visibility = ViewStates.Visible;
-                List<string> list = Misc.serviceObject().GetBank(prefs.GetString("AgentId", "")).ToList();
-                Spinner BankSpinner = (Spinner)FindViewById(Resource.Id.BankSpinner);
-                var adapter1 = new ArrayAdapter<string>(this, Android.Resource.Layout.SimpleSpinnerItem, list);
-                adapter1.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerItem);
-                BankSpinner.Adapter = adapter1;
+                var progress = ProgressDialog.Show(this, "", "Please wait...", true);
+                new Thread(new ThreadStart(() =>
+                {
+                    List<string> list = Misc.serviceObject().GetBank(prefs.GetString("AgentId", "")).ToList();
+                    RunOnUiThread(() =>
+                    {
+                        Spinner BankSpinner = (Spinner)FindViewById(Resource.Id.BankSpinner);
+                        var adapter1 = new ArrayAdapter<string>(this, Android.Resource.Layout.SimpleSpinnerItem, list);
+                        adapter1.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerItem);
+                        BankSpinner.Adapter = adapter1;
 
-                BankSpinner.ItemSelected += new EventHandler<AdapterView.ItemSelectedEventArgs>(bankItemSelectedHandler);
+                        BankSpinner.ItemSelected += new EventHandler<AdapterView.ItemSelectedEventArgs>(bankItemSelectedHandler);
+                    });
+                    progress.Dismiss();
+                })).Start();
             }
             else if (DepositeType == "Cash")
             {
@@ -444,13 +456,21 @@ namespace b2bMobile.Agent
             }
             else if (DepositeType == "Cheque")
             {
-                List<string> list = Misc.serviceObject().GetBank(prefs.GetString("AgentId", "")).ToList();
-                Spinner BankSpinner = (Spinner)FindViewById(Resource.Id.BankSpinner);
-                var adapter1 = new ArrayAdapter<string>(this, Android.Resource.Layout.SimpleSpinnerItem, list);
-                adapter1.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerItem);
-                BankSpinner.Adapter = adapter1;
+                var progress = ProgressDialog.Show(this, "", "Please wait...", true);
+                new Thread(new ThreadStart(() =>
+                {
+                    List<string> list = Misc.serviceObject().GetBank(prefs.GetString("AgentId", "")).ToList();
+                    RunOnUiThread(() =>
+                    {
+                        Spinner BankSpinner = (Spinner)FindViewById(Resource.Id.BankSpinner);
+                        var adapter1 = new ArrayAdapter<string>(this, Android.Resource.Layout.SimpleSpinnerItem, list);
+                        adapter1.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerItem);
+                        BankSpinner.Adapter = adapter1;
 
-                BankSpinner.ItemSelected += new EventHandler<AdapterView.ItemSelectedEventArgs>(bankItemSelectedHandler);
+                        BankSpinner.ItemSelected += new EventHandler<AdapterView.ItemSelectedEventArgs>(bankItemSelectedHandler);
+                    });
+                    progress.Dismiss();
+                })).Start();
 
                 TLCHEQUE.Visibility = ViewStates.Visible;
                 TLCASH.Visibility = ViewStates.Gone;
@@ -471,16 +491,23 @@ namespace b2bMobile.Agent
             {
                 ISharedPreferences prefs = PreferenceManager.GetDefaultSharedPreferences(this);
                 string AgentId = prefs.GetString("AgentId", "");
-                LNBREF.GetBranch objgetbranch = Misc.serviceObject().GetBranchDetails(AgentId, Bank);
+                var progress = ProgressDialog.Show(this, "", "Please wait...", true);
+                new Thread(new ThreadStart(() =>
+                {
+                    LNBREF.GetBranch objgetbranch = Misc.serviceObject().GetBranchDetails(AgentId, Bank);
+                    RunOnUiThread(() =>
+                    {
+                        TextView Account = FindViewById<TextView>(Resource.Id.Account);
+                        TextView BranchName = FindViewById<TextView>(Resource.Id.BranchName);
 
-                TextView Account = FindViewById<TextView>(Resource.Id.Account);
-                TextView BranchName = FindViewById<TextView>(Resource.Id.BranchName);
+                        Account.Text = objgetbranch.AccountNumber;
+                        BranchName.Text = objgetbranch.BranchName;
 
-                Account.Text = objgetbranch.AccountNumber;
-                BranchName.Text = objgetbranch.BranchName;
-
-                TableLayout TLBANKDETAILS = FindViewById<TableLayout>(Resource.Id.TLBANKDETAILS);
-                TLBANKDETAILS.Visibility = ViewStates.Visible;
+                        TableLayout TLBANKDETAILS = FindViewById<TableLayout>(Resource.Id.TLBANKDETAILS);
+                        TLBANKDETAILS.Visibility = ViewStates.Visible;
+                    });
+                    progress.Dismiss();
+                })).Start();
 
             }
         }
@@ -494,12 +521,18 @@ namespace b2bMobile.Agent
         private void UpdateDisplay()
         {
             dateDisplay.Text = date.ToString("dd/MM/yyyy");
-            chqdateDisplay.Text = date.ToString("dd/MM/yyyy");
+            chqdateDisplay.Text = date_chq.ToString("dd/MM/yyyy");
         }
 
         private void OnDateSet(object sender, DatePickerDialog.DateSetEventArgs e)
         {
             date = e.Date;
+            UpdateDisplay();
+        }
+
+        private void OnChqDateSet(object sender, DatePickerDialog.DateSetEventArgs e)
+        {
+            date_chq = e.Date;
             UpdateDisplay();
         }
 
@@ -515,7 +548,7 @@ namespace b2bMobile.Agent
             {
                 
                 case DATE_DIALOG_ID_CHQ:
-                    return new DatePickerDialog(this, OnDateSet, date_chq.Year, date_chq.Month - 1, date_chq.Day);
+                    return new DatePickerDialog(this, OnChqDateSet, date_chq.Year, date_chq.Month - 1, date_chq.Day);
 
             }
             
