@@ -1,6 +1,7 @@
 // Stand-in for Android's adapter views and adapters (Android.Widget): a list makes one row view per
-// adapter position, so rows can be read, counted and clicked; a Spinner selects its first item
-// once an adapter is set, as Android does after layout.
+// adapter position at its next layout (after the code that set the adapter), so rows can then be
+// read, counted and clicked; a Spinner selects its first item once an adapter is set, as Android
+// does after layout.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -89,15 +90,21 @@ namespace Android.Widget
             set
             {
                 adapter = value;
-                foreach (var r in rows) r.Parent = null;
-                rows.Clear();
-                for (int i = 0; adapter != null && i < adapter.Count; i++)
-                {
-                    var row = adapter.GetView(i, null, this);
-                    row.Parent = this;
-                    rows.Add(row);
-                }
+                Host.Post(Layout);
                 OnAdapterSet();
+            }
+        }
+
+        /// <summary>As Android's layout pass, after the code that set the adapter: one row per position.</summary>
+        void Layout()
+        {
+            foreach (var r in rows) r.Parent = null;
+            rows.Clear();
+            for (int i = 0; adapter != null && i < adapter.Count; i++)
+            {
+                var row = adapter.GetView(i, null, this);
+                row.Parent = this;
+                rows.Add(row);
             }
         }
 

@@ -44,12 +44,14 @@ namespace b2bMobile.Flight
                     {
                         GridView gvOutbound = FindViewById<GridView>(Resource.Id.mTableFlight);
                         GridView gvInbound = FindViewById<GridView>(Resource.Id.mTableFlight2);
-                        gvOutbound.Adapter = new FlightAdapter(this, objFLR[0].OrderBy(x => x.TotalFare).ToList(), "O");
-                        gvInbound.Adapter = new FlightAdapter(this, objFLR[1].OrderBy(x => x.TotalFare).ToList(), "O");
-                        objOutbound = chooseFlight(gvOutbound, objFLR[0], 0);
-                        objInbound = chooseFlight(gvInbound, objFLR[1], 0);
-                        gvOutbound.ItemClick += (s, e) => { objOutbound = chooseFlight(gvOutbound, objFLR[0], e.Position); };
-                        gvInbound.ItemClick += (s, e) => { objInbound = chooseFlight(gvInbound, objFLR[1], e.Position); };
+                        List<FlightSearchResults> outbound = objFLR[0].OrderBy(x => x.TotalFare).ToList();
+                        List<FlightSearchResults> inbound = objFLR[1].OrderBy(x => x.TotalFare).ToList();
+                        gvOutbound.Adapter = new FlightAdapter(this, outbound, "O");
+                        gvInbound.Adapter = new FlightAdapter(this, inbound, "O");
+                        objOutbound = chooseFlight(gvOutbound, outbound, 0);
+                        objInbound = chooseFlight(gvInbound, inbound, 0);
+                        gvOutbound.ItemClick += (s, e) => { objOutbound = chooseFlight(gvOutbound, outbound, e.Position); };
+                        gvInbound.ItemClick += (s, e) => { objInbound = chooseFlight(gvInbound, inbound, e.Position); };
 
                         Button btnSelect = FindViewById<Button>(Resource.Id.btncontinue);
                         btnSelect.Click += delegate
@@ -75,13 +77,12 @@ namespace b2bMobile.Flight
             })).Start();
         }
 
-        // Marks the tapped row and returns the legs of its line.
-        List<FlightSearchResults> chooseFlight(GridView grid, List<FlightSearchResults> flights, int position)
+        // Marks the row at that position, if it is on screen, and returns the legs of its line from the flights the grid shows.
+        List<FlightSearchResults> chooseFlight(GridView grid, List<FlightSearchResults> shown, int position)
         {
             for (int i = 0; i < grid.ChildCount; i++)
-                grid.GetChildAt(i).SetBackgroundColor(i == position ? Color.LightBlue : Color.White);
-            TextView txtLineNumber = grid.GetChildAt(position).FindViewById<TextView>(Resource.Id.textView11);
-            return flights.Where(x => x.LineNumber == Convert.ToInt16(txtLineNumber.Text)).ToList();
+                grid.GetChildAt(i).SetBackgroundColor(grid.FirstVisiblePosition + i == position ? Color.LightBlue : Color.White);
+            return shown.Where(x => x.LineNumber == shown[position].LineNumber).ToList();
         }
 
         public override bool OnCreateOptionsMenu(IMenu menu)
