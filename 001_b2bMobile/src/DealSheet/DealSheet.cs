@@ -12,6 +12,7 @@ using Android.Graphics.Drawables;
 using BRIVETO;
 using Newtonsoft.Json;
 using Android.Preferences;
+using System.Threading;
 
 namespace b2bMobile.Flight
 {
@@ -93,13 +94,22 @@ namespace b2bMobile.Flight
                 ISharedPreferences pref = PreferenceManager.GetDefaultSharedPreferences(inflater.Context);
                 string Type = pref.GetString("Type", "");
 
-                LNBREF.Service1 objService = new LNBREF.Service1();
-                objService.Url = "http://b2b.pelletro.example/lnbmobile/service1.asmx";
-                string json = objService.AgentDealSheetDom(Type, "Domestic");
-                List<DealSheetPro> ObjDeal = (List<DealSheetPro>)JsonConvert.DeserializeObject(json, (typeof(List<DealSheetPro>)));
+                Activity activity = Activity;
+                var progressDialog = ProgressDialog.Show(activity, "", "Please wait...", true);
+                new Thread(new ThreadStart(delegate
+                {
+                    LNBREF.Service1 objService = new LNBREF.Service1();
+                    objService.Url = "http://b2b.pelletro.example/lnbmobile/service1.asmx";
+                    string json = objService.AgentDealSheetDom(Type, "Domestic");
+                    List<DealSheetPro> ObjDeal = (List<DealSheetPro>)JsonConvert.DeserializeObject(json, (typeof(List<DealSheetPro>)));
 
-                GridView listview = view.FindViewById<GridView>(Resource.Id.GridView1);
-                listview.Adapter = new DealSheetAdapter(inflater.Context, ObjDeal, "DOM");
+                    activity.RunOnUiThread(() =>
+                    {
+                        GridView listview = view.FindViewById<GridView>(Resource.Id.GridView1);
+                        listview.Adapter = new DealSheetAdapter(inflater.Context, ObjDeal, "DOM");
+                    });
+                    progressDialog.Dismiss();
+                })).Start();
                 return view;
             }
         }
@@ -113,13 +123,22 @@ namespace b2bMobile.Flight
                 ISharedPreferences pref = PreferenceManager.GetDefaultSharedPreferences(inflater.Context);
                 string Type = pref.GetString("Type", "");
                 View view = inflater.Inflate(Resource.Layout.ActivityDealSheet, container, false);
-                LNBREF.Service1 objService = new LNBREF.Service1();
-                objService.Url = "http://b2b.pelletro.example/lnbmobile/service1.asmx";
-                string json = objService.AgentDealSheetIntl(Type, "CommissionPLB");
-                List<DealSheetPro> ObjDeal = (List<DealSheetPro>)JsonConvert.DeserializeObject(json, (typeof(List<DealSheetPro>)));
+                Activity activity = Activity;
+                var progressDialog = ProgressDialog.Show(activity, "", "Please wait...", true);
+                new Thread(new ThreadStart(delegate
+                {
+                    LNBREF.Service1 objService = new LNBREF.Service1();
+                    objService.Url = "http://b2b.pelletro.example/lnbmobile/service1.asmx";
+                    string json = objService.AgentDealSheetIntl(Type, "CommissionPLB");
+                    List<DealSheetPro> ObjDeal = (List<DealSheetPro>)JsonConvert.DeserializeObject(json, (typeof(List<DealSheetPro>)));
 
-                GridView listview = view.FindViewById<GridView>(Resource.Id.GridView1);
-                listview.Adapter = new DealSheetAdapter(inflater.Context, ObjDeal, "INTL");
+                    activity.RunOnUiThread(() =>
+                    {
+                        GridView listview = view.FindViewById<GridView>(Resource.Id.GridView1);
+                        listview.Adapter = new DealSheetAdapter(inflater.Context, ObjDeal, "INTL");
+                    });
+                    progressDialog.Dismiss();
+                })).Start();
                 return view;
             }
         }

@@ -30,33 +30,49 @@ namespace b2bMobile
 			Window.SetBackgroundDrawable (new ColorDrawable (Color.ParseColor ("#ffffff")));
 			SetContentView (Resource.Layout.UtilityRechargeReport);
 			ActionBar.SetBackgroundDrawable (new ColorDrawable (Color.ParseColor ("#b21e55")));
-			try
+			ISharedPreferences pref=Android.Preferences.PreferenceManager.GetDefaultSharedPreferences(this); 
+			string agentid = pref.GetString("AgentId","");
+			ProgressDialog progressDialog = ProgressDialog.Show(this, "", "Please wait...", true);
+			new System.Threading.Thread(new System.Threading.ThreadStart(delegate
 			{
-				ISharedPreferences pref=Android.Preferences.PreferenceManager.GetDefaultSharedPreferences(this); 
-				string agentid = pref.GetString("AgentId","");
-				string ResJSON = Misc.serviceObject().GetUtilityReport(agentid);
-				System.Collections.Generic.List<BRIVETO.UtilityReport> UReport = (JsonConvert.DeserializeObject(ResJSON,typeof(System.Collections.Generic.List<BRIVETO.UtilityReport>) )) as List<BRIVETO.UtilityReport>;
-				GridView gridview = FindViewById<GridView>(Resource.Id.gridview_utilityReport);
-				gridview.Adapter = new UtilityReportAdapter(this,UReport); 
-				if(UReport.Count == 0)
+				string ResJSON = "";
+				try
 				{
-					Android.App.AlertDialog.Builder builder1 = new Android.App.AlertDialog.Builder(this);
-					Android.App.AlertDialog alertdialog = builder1.Create();
-					alertdialog.SetTitle("Message");
-					alertdialog.SetIcon(Android.Resource.Drawable.IcDialogAlert);
-					alertdialog.SetMessage("No Record Found");
-					alertdialog.SetButton("OK", (s, ev) => 
-					{ 
-						Intent intent = new Intent(this,typeof(AppReports));
-						this.StartActivity(intent);
-					});
-					alertdialog.Show();
+					ResJSON = Misc.serviceObject().GetUtilityReport(agentid);
 				}
-			}
-			catch(Exception)
-			{
-
-			}   
+				catch(Exception)
+				{
+					// no report: the screen below says so
+				}
+				RunOnUiThread(() =>
+				{
+					try
+					{
+						System.Collections.Generic.List<BRIVETO.UtilityReport> UReport = (JsonConvert.DeserializeObject(ResJSON,typeof(System.Collections.Generic.List<BRIVETO.UtilityReport>) )) as List<BRIVETO.UtilityReport>;
+						GridView gridview = FindViewById<GridView>(Resource.Id.gridview_utilityReport);
+						gridview.Adapter = new UtilityReportAdapter(this,UReport); 
+						if(UReport.Count == 0)
+						{
+							Android.App.AlertDialog.Builder builder1 = new Android.App.AlertDialog.Builder(this);
+							Android.App.AlertDialog alertdialog = builder1.Create();
+							alertdialog.SetTitle("Message");
+							alertdialog.SetIcon(Android.Resource.Drawable.IcDialogAlert);
+							alertdialog.SetMessage("No Record Found");
+							alertdialog.SetButton("OK", (s, ev) => 
+							{ 
+								Intent intent = new Intent(this,typeof(AppReports));
+								this.StartActivity(intent);
+							});
+							alertdialog.Show();
+						}
+					}
+					catch(Exception)
+					{
+						Toast.MakeText(this, "Please try again.....", ToastLength.Long).Show();
+					}
+				});
+				progressDialog.Dismiss();
+			})).Start();
 		}
 		public override bool OnCreateOptionsMenu(IMenu menu)
 		{

@@ -6,6 +6,7 @@ using Android.Views;
 using Android.Widget;
 using BRIVETO;
 using Newtonsoft.Json;
+using System.Threading;
 
 namespace b2bMobile.Flight
 {
@@ -17,13 +18,21 @@ namespace b2bMobile.Flight
             base.OnCreate(bundle);
             SetContentView(Resource.Layout.ActivityDealSheet);
 
-            LNBREF.Service1 objService = new LNBREF.Service1();
-            objService.Url = "http://b2b.pelletro.example/lnbmobile/service1.asmx";
-            string json = objService.AgentDealSheetDom("Type16", "Domestic");
-            List<DealSheetPro> ObjDeal = (List<DealSheetPro>)JsonConvert.DeserializeObject(json, (typeof(List<DealSheetPro>)));
+            var progressDialog = ProgressDialog.Show(this, "", "Please wait...", true);
+            new Thread(new ThreadStart(delegate
+            {
+                LNBREF.Service1 objService = new LNBREF.Service1();
+                objService.Url = "http://b2b.pelletro.example/lnbmobile/service1.asmx";
+                string json = objService.AgentDealSheetDom("Type16", "Domestic");
+                List<DealSheetPro> ObjDeal = (List<DealSheetPro>)JsonConvert.DeserializeObject(json, (typeof(List<DealSheetPro>)));
 
-            GridView listview = FindViewById<GridView>(Resource.Id.GridView1);
-            listview.Adapter = new DealSheetAdapter(this, ObjDeal, "DOM");
+                RunOnUiThread(() =>
+                {
+                    GridView listview = FindViewById<GridView>(Resource.Id.GridView1);
+                    listview.Adapter = new DealSheetAdapter(this, ObjDeal, "DOM");
+                });
+                progressDialog.Dismiss();
+            })).Start();
         }
     }
 }

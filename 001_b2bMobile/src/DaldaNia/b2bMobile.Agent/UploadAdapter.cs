@@ -15,6 +15,7 @@ using System.Web;
 using System.Text;
 using System.Net.NetworkInformation;
 using Newtonsoft.Json;
+using System.Threading;
 
 
 namespace b2bMobile
@@ -34,28 +35,36 @@ namespace b2bMobile
             ISharedPreferences prefs = PreferenceManager.GetDefaultSharedPreferences(this);
 
             string AgencyId = prefs.GetString("AgentId", "");
-            string strres = Misc.serviceObject().GetUploadReport(AgencyId);
-
-
-            List<UploadReport> res = (List<UploadReport>)JsonConvert.DeserializeObject(strres, typeof(List<UploadReport>));
-
-            GridView DealGrid = FindViewById<GridView>(Resource.Id.GridDealDetails);
-            DealGrid.Adapter = new UploadAdapter(this, res);
-
-            if (res.Count == 0)
+            var progressDialog = ProgressDialog.Show(this, "", "Please wait...", true);
+            new Thread(new ThreadStart(delegate
             {
-                var adb = new AlertDialog.Builder(this);
-                AlertDialog alertDialog = adb.Create();
-                alertDialog.SetTitle("Message");
-                alertDialog.SetIcon(Android.Resource.Drawable.IcDialogAlert);
-                alertDialog.SetMessage("No Record Found");
-                alertDialog.SetButton("OK", (s, ev) =>
+                string strres = Misc.serviceObject().GetUploadReport(AgencyId);
+
+
+                List<UploadReport> res = (List<UploadReport>)JsonConvert.DeserializeObject(strres, typeof(List<UploadReport>));
+
+                RunOnUiThread(() =>
                 {
-                    Intent y = new Intent(this, typeof(AppReports));
-                    this.StartActivity(y);
+                    GridView DealGrid = FindViewById<GridView>(Resource.Id.GridDealDetails);
+                    DealGrid.Adapter = new UploadAdapter(this, res);
+
+                    if (res.Count == 0)
+                    {
+                        var adb = new AlertDialog.Builder(this);
+                        AlertDialog alertDialog = adb.Create();
+                        alertDialog.SetTitle("Message");
+                        alertDialog.SetIcon(Android.Resource.Drawable.IcDialogAlert);
+                        alertDialog.SetMessage("No Record Found");
+                        alertDialog.SetButton("OK", (s, ev) =>
+                        {
+                            Intent y = new Intent(this, typeof(AppReports));
+                            this.StartActivity(y);
+                        });
+                        alertDialog.Show();
+                    }
                 });
-                alertDialog.Show();
-            }
+                progressDialog.Dismiss();
+            })).Start();
         }
 
         public override bool OnCreateOptionsMenu(IMenu menu)

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Threading;
 using Android.App;
 using Android.Content;
 using Android.Graphics;
@@ -24,26 +26,44 @@ namespace b2bMobile.Flight
 
             ISharedPreferences prefs = PreferenceManager.GetDefaultSharedPreferences(this);
             string AgentId = prefs.GetString("AgentId", "");
-            string strres = Misc.serviceObject().GetTicketReport(AgentId);
-            List<AgentTktReport> res = JsonConvert.DeserializeObject<List<AgentTktReport>>(strres);
-
-            GridView ReportGrid = FindViewById<GridView>(Resource.Id.gridview);
-            ReportGrid.Adapter = new AgentTicketReportAdapter(this, res);
-
-            if (res.Count == 0)
+            ProgressDialog progressDialog = ProgressDialog.Show(this, "", "Please wait...", true);
+            new Thread(new ThreadStart(() =>
             {
-                var adb = new AlertDialog.Builder(this);
-                AlertDialog alertDialog = adb.Create();
-                alertDialog.SetTitle("Message");
-                alertDialog.SetIcon(Android.Resource.Drawable.IcDialogAlert);
-                alertDialog.SetMessage("No Record Found");
-                alertDialog.SetButton("OK", (s, ev) =>
+                List<AgentTktReport> res = null;
+                try
                 {
-                    Intent y = new Intent(this, typeof(AppReports));
-                    this.StartActivity(y);
+                    res = JsonConvert.DeserializeObject<List<AgentTktReport>>(Misc.serviceObject().GetTicketReport(AgentId));
+                }
+                catch (Exception)
+                {
+                }
+                RunOnUiThread(() =>
+                {
+                    if (res == null)
+                    {
+                        Toast.MakeText(this, "Please try again.....", ToastLength.Long).Show();
+                        return;
+                    }
+                    GridView ReportGrid = FindViewById<GridView>(Resource.Id.gridview);
+                    ReportGrid.Adapter = new AgentTicketReportAdapter(this, res);
+
+                    if (res.Count == 0)
+                    {
+                        var adb = new AlertDialog.Builder(this);
+                        AlertDialog alertDialog = adb.Create();
+                        alertDialog.SetTitle("Message");
+                        alertDialog.SetIcon(Android.Resource.Drawable.IcDialogAlert);
+                        alertDialog.SetMessage("No Record Found");
+                        alertDialog.SetButton("OK", (s, ev) =>
+                        {
+                            Intent y = new Intent(this, typeof(AppReports));
+                            this.StartActivity(y);
+                        });
+                        alertDialog.Show();
+                    }
                 });
-                alertDialog.Show();
-            }
+                progressDialog.Dismiss();
+            })).Start();
         }
 
         public override bool OnCreateOptionsMenu(IMenu menu)

@@ -8,6 +8,7 @@ using Android.Widget;
 using BRIVETO;
 using Newtonsoft.Json;
 using b2bMobile.LNBREF;
+using System.Threading;
 
 namespace b2bMobile.Flight
 {
@@ -18,12 +19,20 @@ namespace b2bMobile.Flight
         {
             base.OnCreate(bundle);
             SetContentView(Resource.Layout.DealSheetlayout);
-            Service1 obj = new Service1();
-            obj.Url = "http://b2b.travelagent.example/mobileservice/service1.asmx";
-            string response = obj.AgentDealSheetIntl("Type16", "CommissionPLB");
-            List<DealSheetPro> objDeal = JsonConvert.DeserializeObject<List<DealSheetPro>>(response);
-            GridView gvObject = FindViewById<GridView>(Resource.Id.gv_DealSheet);
-            gvObject.Adapter = new DealSheetAdapter(this, objDeal, "INTL");
+            var progressDialog = ProgressDialog.Show(this, "", "Please wait...", true);
+            new Thread(new ThreadStart(delegate
+            {
+                Service1 obj = new Service1();
+                obj.Url = "http://b2b.travelagent.example/mobileservice/service1.asmx";
+                string response = obj.AgentDealSheetIntl("Type16", "CommissionPLB");
+                List<DealSheetPro> objDeal = JsonConvert.DeserializeObject<List<DealSheetPro>>(response);
+                RunOnUiThread(() =>
+                {
+                    GridView gvObject = FindViewById<GridView>(Resource.Id.gv_DealSheet);
+                    gvObject.Adapter = new DealSheetAdapter(this, objDeal, "INTL");
+                });
+                progressDialog.Dismiss();
+            })).Start();
         }
     }
 }
