@@ -411,7 +411,7 @@ namespace b2bMobile.Flight
                     if ((clsCommon.commonSplit(setStrText(getItemAtPosition.ToString()), '/', 0).ToUpper()) != txtTo.Text.ToUpper())
                     {
                         txtId565.Text = clsCommon.commonSplit(setStrText(getItemAtPosition.ToString()), '/', 0).ToUpper();
-                        dom = jType(getItemAtPosition.ToString());
+                        domFrom = jType(getItemAtPosition.ToString());
                         tvFromCity.Text = clsCommon.commonSplit(setStrText(getItemAtPosition.ToString()), '/', 1).ToUpper();
                     }
 
@@ -422,7 +422,7 @@ namespace b2bMobile.Flight
                     if ((clsCommon.commonSplit(setStrText(getItemAtPosition.ToString()), '/', 0).ToUpper()) != txtId565.Text.ToUpper())
                     {
                         txtTo.Text = clsCommon.commonSplit(setStrText(getItemAtPosition.ToString()), '/', 0).ToUpper();
-                        dom = jType(getItemAtPosition.ToString());
+                        domTo = jType(getItemAtPosition.ToString());
                         tvToCity.Text = clsCommon.commonSplit(setStrText(getItemAtPosition.ToString()), '/', 1).ToUpper();
                     }
                 }
@@ -434,12 +434,14 @@ namespace b2bMobile.Flight
             {
                 TableRow01Q.Visibility = ViewStates.Visible;
                 TableRow02Q.Visibility = ViewStates.Gone;
+                _strBackbutton = "";
             };
             tvACCloseAirline.Click += delegate
             {
                 TableRow01Q.Visibility = ViewStates.Visible;
                 TableRow02Q.Visibility = ViewStates.Gone;
                 chkallairline.Checked = true;
+                _strBackbutton = "";
             };
 
 
@@ -518,7 +520,7 @@ namespace b2bMobile.Flight
                 String _strToId = tvForm.Text.Substring(tvForm.Text.IndexOf('(') + 1, 3);
                 TableLayouCalnderDept.Visibility = ViewStates.Gone;
 
-                String _jtype = (dom == true) ? "D" : "I";
+                String _jtype = (domFrom && domTo) ? "D" : "I";
 
                 String Query = _jtype + "/" + _strTrip + "/" + _strToId + "/" + _strFromId + "/" + _strDeptDate + "/" + tvAdultNo.Text + "/" + tvchildCount.Text + "/" + tvInfantCount.Text + "/" + AgenecyId + "/" + RoundTrip + "/" + _strArrDate + "/" + aid;
 
@@ -584,7 +586,7 @@ namespace b2bMobile.Flight
             return true;
 
         }
-        bool dom = true;
+        bool domFrom = true, domTo = true;
     }
 
 
