@@ -163,16 +163,16 @@ namespace b2bMobile.Flight
         private void HandleRightValueChanged(float value)
         {
             _maxVal = value;
-            objFLRSorted = objFLR[0].Where(x => x.TotalFare > _minVal && x.TotalFare < _maxVal).OrderBy(x => x.TotalFare).ToList();
-            gvfltResult.Adapter = new FlightAdapter(this, objFLRSorted,"O");
+            objFLRSorted = objFLR[0].Where(x => x.Leg.ToString() == "1" && (x.Flight.ToString() == "1" || x.Flight.ToString() == "2") && x.TotalFare > _minVal && x.TotalFare < _maxVal).OrderBy(x => x.TotalFare).ToList();
+            gvfltResult.Adapter = new FlightAdapter(this, objFLRSorted, Intent.GetStringExtra("jType"));
             rlFilter.Visibility = ViewStates.Gone;
         }
 
         private void HandleLeftValueChanged(float value)
         {
             _minVal = value;
-            objFLRSorted = objFLR[0].Where(x => x.TotalFare > _minVal && x.TotalFare < _maxVal).OrderBy(x => x.TotalFare).ToList();
-            gvfltResult.Adapter = new FlightAdapter(this, objFLRSorted,"O");
+            objFLRSorted = objFLR[0].Where(x => x.Leg.ToString() == "1" && (x.Flight.ToString() == "1" || x.Flight.ToString() == "2") && x.TotalFare > _minVal && x.TotalFare < _maxVal).OrderBy(x => x.TotalFare).ToList();
+            gvfltResult.Adapter = new FlightAdapter(this, objFLRSorted, Intent.GetStringExtra("jType"));
             rlFilter.Visibility = ViewStates.Gone;
         }
         public override bool OnCreateOptionsMenu(IMenu menu)

@@ -36,7 +36,7 @@ namespace b2bMobile.Flight
         {
             get
             {
-                return _strJtype != "R" ? objFLR.Count : objFLR.Max(x => x.LineNumber);
+                return _strJtype != "R" ? objFLR.Count : objFLR.Select(x => x.LineNumber).Distinct().Count();
             }
         }
 
@@ -71,7 +71,7 @@ namespace b2bMobile.Flight
             }
             else
             {
-                position = position + 1;
+                position = objFLR.Select(x => x.LineNumber).Distinct().OrderBy(x => x).ElementAt(position);
             }
 
             lineno = objFLR.Max(x => x.LineNumber);
