@@ -143,6 +143,17 @@ namespace b2bMobile.Agent
                             }
                             catch (Exception)
                             {
+                                RunOnUiThread(() =>
+                                {
+                                    progress.Dismiss();
+                                    tbl.Visibility = ViewStates.Visible;
+                                    Utility.CustomDialogFragment cp = new Utility.CustomDialogFragment();
+                                    FragmentTransaction Trans = FragmentManager.BeginTransaction();
+                                    cp.Arguments = new Bundle();
+                                    cp.Arguments.PutString("msg", "We are unable to process your payment at the moment. Please try again.");
+                                    Trans.Commit();
+                                    cp.Show(FragmentManager, "dialog");
+                                });
                             }
                         });
                     Thread childthread = new Thread(childref);

@@ -30,6 +30,9 @@ namespace b2bMobile.Agent
                 }
                 catch (Exception Ex)
                 {
+                    Intent i = new Intent(context, typeof(PGResponse));
+                    i.PutExtra("Orderid", OrderId);
+                    context.StartActivity(i);
                 }
 
                 if (pgresp != null && pgresp.Count > 0)
