@@ -84,7 +84,14 @@ namespace b2bMobile
                         string val = "";
                         LNBREF.Service1 service1 = new LNBREF.Service1();
                         service1.Url = "https://b2b.travelhub.example/mobileapi/service1.asmx";
-                        val = service1.ForgotPassword(forgotpassword);
+                        try
+                        {
+                            val = service1.ForgotPassword(forgotpassword) ?? "UNSUCCESSFUL";
+                        }
+                        catch (Exception)
+                        {
+                            val = "UNSUCCESSFUL";
+                        }
                         if ((val.ToUpper() != "UNSUCCESSFUL"))
                         {
                             var fragment1 = new CustomDialogFragment();

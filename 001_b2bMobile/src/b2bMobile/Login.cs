@@ -29,7 +29,7 @@ namespace b2bMobile
             var btnForgotPassword = FindViewById<Button>(Resource.Id.btnforgotpwd);
             var btnRegister = FindViewById<Button>(Resource.Id.btnagentRegister);
             var txtcallUs = FindViewById<TextView>(Resource.Id.txtcallus);
-            txtcallUs.Click += (sender, e) =>
+            btnForgotPassword.Click += (sender, e) =>
             {
                 var StartIntent = new Intent(this, typeof(ForgotPassword));
                 this.StartActivity(StartIntent);
@@ -53,52 +53,65 @@ namespace b2bMobile
                         new Thread(new ThreadStart(delegate
                         {
 
-                            var txtusername = FindViewById<EditText>(Resource.Id.txtAgntLogin_Username);
-                            var txtpassword = FindViewById<EditText>(Resource.Id.txtAgntLogin_Password);
-                            LNBREF.Login objLogin = Misc.serviceObject().UserLoginSOLLEZO(txtusername.Text, txtpassword.Text);
-                            if (objLogin.UserId.ToString() == "Not a Valid ID")
+                            try
                             {
-                                progressDialog.Dismiss();
-                                var fragment1 = new CustomDialogFragment();
-                                var transaction = FragmentManager.BeginTransaction();
-                                fragment1.Arguments = new Bundle();
-                                fragment1.Arguments.PutString("msg", "Your userid seems to be incorrect");
-                                transaction.Commit();
-                                fragment1.Show(FragmentManager, "dialog");
+                                var txtusername = FindViewById<EditText>(Resource.Id.txtAgntLogin_Username);
+                                var txtpassword = FindViewById<EditText>(Resource.Id.txtAgntLogin_Password);
+                                LNBREF.Login objLogin = Misc.serviceObject().UserLoginSOLLEZO(txtusername.Text, txtpassword.Text);
+                                if (objLogin.UserId.ToString() == "Not a Valid ID")
+                                {
+                                    progressDialog.Dismiss();
+                                    var fragment1 = new CustomDialogFragment();
+                                    var transaction = FragmentManager.BeginTransaction();
+                                    fragment1.Arguments = new Bundle();
+                                    fragment1.Arguments.PutString("msg", "Your userid seems to be incorrect");
+                                    transaction.Commit();
+                                    fragment1.Show(FragmentManager, "dialog");
                                 
 
-                            }
+                                }
 
-                            else if (objLogin.Password.ToString() == "incorrect password")
+                                else if (objLogin.Password.ToString() == "incorrect password")
+                                {
+                                    progressDialog.Dismiss();
+                                    var fragment1 = new CustomDialogFragment();
+                                    var transaction = FragmentManager.BeginTransaction();
+                                    fragment1.Arguments = new Bundle();
+                                    fragment1.Arguments.PutString("msg", "Your password seems to be incorrect");
+                                    transaction.Commit();
+                                    fragment1.Show(FragmentManager, "dialog");
+                             
+
+                                }
+
+                                else
+                                {
+
+                                    ISharedPreferences SP = PreferenceManager.GetDefaultSharedPreferences(this);
+                                    ISharedPreferencesEditor editor = SP.Edit();
+                                    editor.PutString("AgentId", objLogin.UserId);
+                                    editor.PutString("AgencyName", objLogin.AgencyName);
+                                    editor.PutString("UserType", objLogin.UserType);
+                                    editor.PutString("TypeId", objLogin.TypeId);
+                                    editor.PutString("DistrId", objLogin.DistrId);
+                                    editor.PutString("Type", objLogin.Type);
+                                    editor.PutString("EMVPG", objLogin.EMVPG);
+                                    editor.PutString("EMVPGSRV", objLogin.EMVPGSRV);
+                                    editor.Apply();
+                                    var StartIntent = new Intent(this, typeof(Dashboard));
+                                    this.StartActivity(StartIntent);
+                                    progressDialog.Dismiss();
+                                }
+                            }
+                            catch (Exception)
                             {
                                 progressDialog.Dismiss();
                                 var fragment1 = new CustomDialogFragment();
                                 var transaction = FragmentManager.BeginTransaction();
                                 fragment1.Arguments = new Bundle();
-                                fragment1.Arguments.PutString("msg", "Your password seems to be incorrect");
+                                fragment1.Arguments.PutString("msg", "Please Check Internet connectivity and try again.");
                                 transaction.Commit();
                                 fragment1.Show(FragmentManager, "dialog");
-                             
-
-                            }
-
-                            else
-                            {
-
-                                ISharedPreferences SP = PreferenceManager.GetDefaultSharedPreferences(this);
-                                ISharedPreferencesEditor editor = SP.Edit();
-                                editor.PutString("AgentId", objLogin.UserId);
-                                editor.PutString("AgencyName", objLogin.AgencyName);
-                                editor.PutString("UserType", objLogin.UserType);
-                                editor.PutString("TypeId", objLogin.TypeId);
-                                editor.PutString("DistrId", objLogin.DistrId);
-                                editor.PutString("Type", objLogin.Type);
-                                editor.PutString("EMVPG", objLogin.EMVPG);
-                                editor.PutString("EMVPGSRV", objLogin.EMVPGSRV);
-                                editor.Apply();
-                                var StartIntent = new Intent(this, typeof(Dashboard));
-                                this.StartActivity(StartIntent);
-                                progressDialog.Dismiss();
                             }
 
                         }

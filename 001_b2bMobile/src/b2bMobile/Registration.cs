@@ -180,7 +180,7 @@ namespace b2bMobile
             bool pwd12;
             pwd12 = validation(txtconpassword, txtconpassword.Text, "Please enter Confirmation Password.");
             if (pwd12) { return; }
-            if (register.Password.Trim().ToUpper() != txtconpassword.Text.Trim().ToUpper())
+            if (register.Password != txtconpassword.Text)
             {
                 var Alertix = new CustomDialogFragment();
                 var transaction1x = FragmentManager.BeginTransaction();
@@ -194,7 +194,14 @@ namespace b2bMobile
 
             LNBREF.Service1 lnbmobile = new LNBREF.Service1();
             lnbmobile.Url = "https://b2b.travelhub.example/mobileapi/service1.asmx";
-            MSG = lnbmobile.RegisterAgent(register);
+            try
+            {
+                MSG = lnbmobile.RegisterAgent(register);
+            }
+            catch (Exception)
+            {
+                MSG = "Error";
+            }
             if (MSG.Trim().Contains("Sucessful"))
             {
                 progressDialog.Dismiss();
