@@ -59,7 +59,7 @@ namespace b2bMobile.Flight
             objF = GetFlight(position);
             txtFrom.Text = objF.OrgDestFrom;
             txtTo.Text = objF.ArrivalTime;
-            txtAmount.Text = objF.TotalFare.ToString().Count() > 10 ? "Non-Refu." : "Refundable";
+            txtAmount.Text = objF.TotalFare.ToString();
             hiddenLineNumber.Text = objF.FlightIdentification;
             return convertView;
         }

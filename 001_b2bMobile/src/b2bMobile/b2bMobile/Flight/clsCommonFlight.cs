@@ -98,8 +98,8 @@ namespace b2bMobile.Flight
             flightDate.Text = objFSEL.Departure_Date;
 
 
-            txtFromTerminal.Text = txtFromTerminal.Text.Length > 1 ? objFSEL.DepartureTerminal : "NA";
-            txtToTerminal.Text = txtToTerminal.Text.Length > 1 ? objFSEL.ArrivalTerminal : "NA";
+            txtFromTerminal.Text = (objFSEL.DepartureTerminal ?? "").Length > 1 ? objFSEL.DepartureTerminal : "NA";
+            txtToTerminal.Text = (objFSEL.ArrivalTerminal ?? "").Length > 1 ? objFSEL.ArrivalTerminal : "NA";
             txttype.Text = objFSEL.AdtFareType;
             txtFromCity.Text = objFSEL.DepartureCityName;
             txtToCity.Text = objFSEL.ArrivalCityName;
