@@ -13,7 +13,7 @@ namespace b2bMobile.Tests
         [Fact]
         public void ForgotPasswordChecksFieldsAndAsksTheServer()
         {
-            var run = Run(server, "tap txtcallus", "tap btnpwd_Submit", "tap Button_Dismiss",
+            var run = Run(server, "tap btnforgotpwd", "tap btnpwd_Submit", "tap Button_Dismiss",
                 "type txtpwd_Agentid AG1001", "type txtpwd_MobileNo 9810000001", "type txtpwd_Email not-an-email", "tap btnpwd_Submit", "tap Button_Dismiss",
                 "type txtpwd_Email rohan@springholidays.example", "tap btnpwd_Submit", "tap Button_Dismiss",
                 "type txtpwd_Agentid AG1001", "type txtpwd_MobileNo 9999999999", "type txtpwd_Email rohan@springholidays.example", "tap btnpwd_Submit");
@@ -22,6 +22,8 @@ namespace b2bMobile.Tests
             Assert.Contains("tvmsg: \"Your password has been sent to your email id rohan@springholidays.example.\"", run.Text);
             Assert.Contains("tvmsg: \"Password unable to send your email id . Please contact to administrator.   \"", run.Last);
             Assert.Contains("EditText txtpwd_Agentid: \"\"", run.Last);
+            var offline = RunCutOff(new string[0], "tap btnforgotpwd", "type txtpwd_Agentid AG1001", "type txtpwd_MobileNo 9810000001", "type txtpwd_Email rohan@springholidays.example", "tap btnpwd_Submit");
+            Assert.Contains("tvmsg: \"Password unable to send your email id . Please contact to administrator.   \"", offline.Last);
         }
 
         static string[] Registration(string email, string mobile, string confirm)
@@ -49,8 +51,10 @@ namespace b2bMobile.Tests
             Assert.Contains("tvmsg: \"Please enter last name.\"", run.Last);
             var bad = Run(server, Registration("kavya.example.com", "9700000001", "secret1"));
             Assert.Contains("tvmsg: \"Please email Id seems to be incorrect.\"", bad.Last);
-            var unequal = Run(server, Registration("k@example.com", "9700000001", "other"));
+            var unequal = Run(server, Registration("k@example.com", "9700000001", "SECRET1"));
             Assert.Contains("tvmsg: \"Password and confirmation password are not matching. \"", unequal.Last);
+            var offline = RunCutOff(new string[0], Registration("k@example.com", "9700000001", "secret1"));
+            Assert.Contains("TextView txtAgntThank_Title: \"Your registration has been Unsucessfull.Please try again.\"", offline.Last);
         }
 
         [Fact]

@@ -12,10 +12,11 @@ namespace b2bMobile.Tests
         [Fact]
         public void StartOpensLoginAndItsScreens()
         {
-            var run = Run(server, "tap txtcallus", "back", "tap btnagentRegister", "start b2bMobile.MainActivity", "tap myButton", "tap myButton", "start b2bMobile.ConfirmaritonMassage");
+            var run = Run(server, "tap txtcallus", "tap btnforgotpwd", "back", "tap btnagentRegister", "start b2bMobile.MainActivity", "tap myButton", "tap myButton", "start b2bMobile.ConfirmaritonMassage");
             Assert.Equal(0, run.ExitCode);
             Assert.StartsWith("== b2bMobile.Login \"TravelHubB2B\"", run.Text);
-            Assert.Contains("$ tap txtcallus\n== b2bMobile.ForgotPassword", run.Text);
+            Assert.Contains("$ tap txtcallus\n== b2bMobile.Login", run.Text);
+            Assert.Contains("$ tap btnforgotpwd\n== b2bMobile.ForgotPassword", run.Text);
             Assert.Contains("$ back\n== b2bMobile.Login", run.Text);
             Assert.Contains("Spinner ddlAgntReg_title: \"Mr\"", run.Text);
             Assert.Contains("Spinner ddlAgenReg_SalesPerson: \"Select Sales Ref\"", run.Text);
@@ -40,6 +41,9 @@ namespace b2bMobile.Tests
             Assert.Contains("$ tap Button_Dismiss\n== b2bMobile.Login", run.Text);
             Assert.DoesNotContain("dialog:", run.Text.Substring(run.Text.IndexOf("$ tap Button_Dismiss"), 400));
             Assert.Contains("TextView tvmsg: \"Your password seems to be incorrect\"", run.Last);
+            var offline = RunCutOff(new string[0], SignIn);
+            Assert.Contains("== b2bMobile.Login", offline.Last);
+            Assert.Contains("TextView tvmsg: \"Please Check Internet connectivity and try again.\"", offline.Last);
         }
 
         [Fact]

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
 using Xunit;
 
 namespace b2bMobile.Tests
@@ -34,21 +35,46 @@ namespace b2bMobile.Tests
     /// <summary>Runs the app on the device, fed the commands, and gives what it printed.</summary>
     public static class Device
     {
-        public static Output Run(ServerFixture server, params string[] commands)
+        static Process Start(string address)
         {
             var exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Device.exe");
-            var start = new ProcessStartInfo("mono", "\"" + exe + "\" --server " + server.Address)
+            return Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" --server " + address)
             {
                 UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true,
                 WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory
-            };
-            using (var p = Process.Start(start))
+            });
+        }
+
+        public static Output Run(ServerFixture server, params string[] commands)
+        {
+            using (var p = Start(server.Address))
             {
                 p.StandardInput.Write(string.Join("\n", commands) + "\n");
                 p.StandardInput.Close();
                 var text = p.StandardOutput.ReadToEnd();
                 p.WaitForExit();
                 return new Output(text, p.ExitCode);
+            }
+        }
+
+        /// <summary>Runs the app on a server of its own that goes down once the commands before the cut have run: after it the network fails.</summary>
+        public static Output RunCutOff(string[] before, params string[] after)
+        {
+            var own = new ServerFixture();
+            using (var p = Start(own.Address))
+            {
+                var text = new StringBuilder();
+                p.StandardInput.Write(string.Join("\n", before.Concat(new[] { "show" })) + "\n");
+                p.StandardInput.Flush();
+                string line;
+                while ((line = p.StandardOutput.ReadLine()) != null && line != "$ show") text.Append(line).Append('\n');
+                own.Dispose();
+                text.Append(line).Append('\n');
+                p.StandardInput.Write(string.Join("\n", after) + "\n");
+                p.StandardInput.Close();
+                text.Append(p.StandardOutput.ReadToEnd());
+                p.WaitForExit();
+                return new Output(text.ToString(), p.ExitCode);
             }
         }
 

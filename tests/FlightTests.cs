@@ -36,6 +36,8 @@ namespace b2bMobile.Tests
             Assert.Contains("dialog: \"Message\" \"Please select round trip\" [OK]", rtf.Last);
             var dates = Run(server, SignedIn("tap btnFlight", "tap TableRow01D", "pick CustomCalendar " + Back, "tap TableRow01A", "pick CustomCalendar " + Day, "tap TableRow01D", "pick CustomCalendar " + Back));
             Assert.Contains("TextView txtarrdate: \"" + DateTime.Parse(Back).AddDays(1).Day + "\"", dates.Last);
+            var closed = Run(server, SignedIn("tap btnFlight", "tap TableLayout02", "tap tvACClose", "back"));
+            Assert.Contains("== b2bMobile.Dashboard", closed.Last);
             var infants = Run(server, SignedIn("tap btnFlight", "tap infantplus", "tap infantplus"));
             Assert.Contains("TextView tvInfantCount: \"1\"", infants.Last);
             var airline = Run(server, Search("tap tvOneway", "tap txtId565Airline", "item circleAirline 1", "tap btnSearch"));
@@ -72,10 +74,14 @@ namespace b2bMobile.Tests
         [Fact]
         public void InternationalReturnPairsBothLegs()
         {
-            var run = Run(server, SignedIn("tap btnFlight", "tap TableLayout02", "type etcircle dub", "item circle 0", "tap TableRow01D", "pick CustomCalendar " + Day,
-                "tap TableRow01A", "pick CustomCalendar " + Back, "tap btnSearch", "tap tblbtnSelect"));
+            var run = Run(server, SignedIn("tap btnFlight", "tap TableLayout02", "type etcircle dub", "item circle 0", "tap TableLayout01", "type etcircle del", "item circle 0",
+                "tap TableRow01D", "pick CustomCalendar " + Day, "tap TableRow01A", "pick CustomCalendar " + Back, "tap btnSearch", "slide rangeSlideView 40000 50000", "tap tblbtnSelect"));
             var results = run.Text.Substring(run.Text.IndexOf("$ tap btnSearch"));
             Assert.Contains("TextView txtOperatorR: \"EK-510\"", results);
+            var slid = run.Text.Substring(run.Text.IndexOf("$ slide"), run.Text.IndexOf("$ tap tblbtnSelect") - run.Text.IndexOf("$ slide"));
+            Assert.Contains("TextView txtOperatorR: \"EK-510\"", slid);
+            Assert.DoesNotContain("textView4: \"AI-995\"", slid);
+            Assert.DoesNotContain("[1]", slid.Substring(slid.IndexOf("gvFlightResult")));
             Assert.Contains("TextView flightSummid: \"AI-995\"", run.Last);
             Assert.Contains("TextView flightSummid: \"AI-996\"", run.Last);
         }
@@ -85,6 +91,7 @@ namespace b2bMobile.Tests
         {
             var run = Run(server, Search("tap tvOneway", "tap childgdsplus", "tap infantplus", "tap btnSearch", "tap tblbtnSelect"));
             Assert.Contains("TableRow flightsummAdults", run.Last);
+            Assert.Contains("TextView flightsummterminalFrom: \"T1\"", run.Last);
             Assert.Contains("TextView flighstsummadtmbf: \"4200\"", run.Last);
             Assert.Contains("TextView flighstsummadttax: \"1100\"", run.Last);
             Assert.Contains("TextView flighstsummchdbf: \"3150\"", run.Last);
@@ -116,10 +123,15 @@ namespace b2bMobile.Tests
             var run = Run(server, Search("tap tvOneway", "tap childgdsplus", "tap infantplus", "tap btnSearch", "tap tblbtnSelect", "tap tablehead",
                 "item gvObject 1", "type fname Tara", "type lname Mehta", "tap pickDate", "date " + DateTime.Today.AddYears(-1).ToString("yyyy-MM-dd"), "tap savepax",
                 "tap pickDate", "date " + DateTime.Today.AddYears(-5).ToString("yyyy-MM-dd"), "tap savepax",
-                "item gvObject 2", "type fname Ira", "type lname Mehta", "tap pickDate", "date " + DateTime.Today.AddYears(-4).ToString("yyyy-MM-dd"), "tap savepax"));
+                "item gvObject 2", "type fname Ira", "type lname Mehta", "tap pickDate", "date " + DateTime.Today.AddDays(1).ToString("yyyy-MM-dd"), "tap savepax",
+                "tap pickDate", "date " + DateTime.Today.AddYears(-4).ToString("yyyy-MM-dd"), "tap savepax", "back", "back"));
             Assert.Contains("TextView agemsg: \"Enter a valid DOB for Child\"", run.Text);
             Assert.Contains("[1] TextView ket: \"Mr, Tara, Mehta, ", run.Text);
-            Assert.Contains("TextView agemsg: \"Enter a valid DOB for infant\"", run.Last);
+            var future = run.Text.Substring(run.Text.IndexOf("$ tap savepax", run.Text.IndexOf("$ item gvObject 2")));
+            Assert.Contains("TextView agemsg: \"Enter a valid DOB for infant\"", future.Substring(0, future.IndexOf("$ tap pickDate")));
+            var older = run.Text.Substring(run.Text.LastIndexOf("$ tap savepax"));
+            Assert.Contains("TextView agemsg: \"Enter a valid DOB for infant\"", older.Substring(0, older.IndexOf("$ back")));
+            Assert.Contains("== b2bMobile.Flight.FlightActivity", run.Last);
         }
 
         [Fact]
@@ -127,9 +139,14 @@ namespace b2bMobile.Tests
         {
             var none = Run(server, SignedInAs("AG1002", "north@123", "tap btnReport", "tap btnNavFlights"));
             Assert.Contains("dialog: \"Message\" \"No Record Found\" [OK]", none.Last);
+            var offline = RunCutOff(SignedInAs("AG1002", "north@123", "tap btnReport"), "tap btnNavFlights");
+            Assert.Contains("toast: Please try again.....", offline.Last);
             var run = Run(server, SignedInAs("AG1002", "north@123", "tap btnFlight", "tap tvOneway", "tap btnSearch", "tap tblbtnSelect", "tap tablehead", "item gvObject 0",
                 "type fname Anita", "type lname Rao", "tap savepax", "type etmailid anita@example.com", "type etphone 9810000002", "tap Button01"));
             Assert.Contains("TextView tvmessage: \"Booking failed: your balance is not sufficient", run.Last);
+            var cut = RunCutOff(Search("tap tvOneway", "tap btnSearch", "tap tblbtnSelect", "tap tablehead", "item gvObject 0", "type fname Rohan", "type lname Mehta", "tap savepax",
+                "type etmailid rohan@example.com", "type etphone 9810000001"), "tap Button01");
+            Assert.Contains("Your booking may be confirm.Instead of trying again, please contact our call centre", cut.Last);
         }
     }
 }

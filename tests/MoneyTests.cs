@@ -40,6 +40,8 @@ namespace b2bMobile.Tests
             Assert.Contains("dialog: \"Message\" \"No Record Found\" [OK]", run.Text);
             Assert.Contains("TextView tvOrderid: \"9123456780\"", run.Last);
             Assert.DoesNotContain("dialog:", run.Last);
+            var offline = RunCutOff(SignedIn("tap btnReport"), "tap btnUtilityReport");
+            Assert.Contains("toast: Please try again.....", offline.Last);
         }
 
         [Fact]
@@ -71,6 +73,13 @@ namespace b2bMobile.Tests
             Assert.Contains("TextView amountValue: \"RS 2500\"", run.Last);
             Assert.Contains("TextView status: \"ADPending\"", run.Last);
             Assert.Contains("TextView amountValue: \"RS 700\"", run.Last);
+            var refused = Run(server, SignedIn("menu MenuUpload", "type AmountTxt 0", "select DepositeTypeSpinner 1", "type DepositeCity Delhi", "tap pickDate", "date 2026-11-20",
+                "select OfficeSpinner 1", "type ConcernPerson Amit", "type RemarkTxt cash", "tap UploadBtn", "tap Button_Dismiss",
+                "select DepositeTypeSpinner 2", "tap btnchq", "date 2026-12-01", "select DepositeTypeSpinner 1"));
+            Assert.Contains("tvmsg: \"Payment upload is unsucessfull . Please try again.\"", refused.Text);
+            Assert.Contains("EditText ChequeDateTxt: \"01/12/2026\"", refused.Text);
+            Assert.Contains("EditText DepositeCity: \"Delhi\"", refused.Last);
+            Assert.Contains("EditText DepositeDate: \"20/11/2026\"", refused.Last);
         }
 
         [Fact]
@@ -93,6 +102,9 @@ namespace b2bMobile.Tests
             Assert.Contains("== b2bMobile.Agent.PGResponse", run.Last);
             Assert.Contains("TextView cpStatus: \"FAILED\"", run.Last);
             Assert.Contains("TextView cpMessage: \"Payment upload unsuccessfull.", run.Last);
+            var offline = RunCutOff(SignedIn("menu MenuUpload", "tap radioButton1", "type cpfname Rohan", "type cplname Mehta", "type cpAmount 1000"), "tap cpDone");
+            Assert.Contains("tvmsg: \"We are unable to process your payment at the moment. Please try again.\"", offline.Last);
+            Assert.Contains("EditText cpAmount: \"1000\"", offline.Last);
         }
 
         [Fact]
