@@ -424,21 +424,7 @@ namespace b2bMobile.Agent
                 TLBANKDETAILS.Visibility = ViewStates.Gone;						 
                 AccTr.Visibility = ViewStates.Visible;
                 BranchNameTr.Visibility = ViewStates.Visible;
-                var progress = ProgressDialog.Show(this, "", "Please wait...", true);
-                new Thread(new ThreadStart(() =>
-                {
-                    List<string> list = Misc.serviceObject().GetBank(prefs.GetString("AgentId", "")).ToList();
-                    RunOnUiThread(() =>
-                    {
-                        Spinner BankSpinner = (Spinner)FindViewById(Resource.Id.BankSpinner);
-                        var adapter1 = new ArrayAdapter<string>(this, Android.Resource.Layout.SimpleSpinnerItem, list);
-                        adapter1.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerItem);
-                        BankSpinner.Adapter = adapter1;
-
-                        BankSpinner.ItemSelected += new EventHandler<AdapterView.ItemSelectedEventArgs>(bankItemSelectedHandler);
-                    });
-                    progress.Dismiss();
-                })).Start();
+                LoadBanks(prefs);
             }
             else if (DepositeType == "Cash")
             {
@@ -456,21 +442,7 @@ namespace b2bMobile.Agent
             }
             else if (DepositeType == "Cheque")
             {
-                var progress = ProgressDialog.Show(this, "", "Please wait...", true);
-                new Thread(new ThreadStart(() =>
-                {
-                    List<string> list = Misc.serviceObject().GetBank(prefs.GetString("AgentId", "")).ToList();
-                    RunOnUiThread(() =>
-                    {
-                        Spinner BankSpinner = (Spinner)FindViewById(Resource.Id.BankSpinner);
-                        var adapter1 = new ArrayAdapter<string>(this, Android.Resource.Layout.SimpleSpinnerItem, list);
-                        adapter1.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerItem);
-                        BankSpinner.Adapter = adapter1;
-
-                        BankSpinner.ItemSelected += new EventHandler<AdapterView.ItemSelectedEventArgs>(bankItemSelectedHandler);
-                    });
-                    progress.Dismiss();
-                })).Start();
+                LoadBanks(prefs);
 
                 TLCHEQUE.Visibility = ViewStates.Visible;
                 TLCASH.Visibility = ViewStates.Gone;
@@ -481,6 +453,26 @@ namespace b2bMobile.Agent
                 
             }
 
+        }
+
+        // Fetches the agent's banks off the UI thread into BankSpinner.
+        private void LoadBanks(ISharedPreferences prefs)
+        {
+            var progress = ProgressDialog.Show(this, "", "Please wait...", true);
+            new Thread(new ThreadStart(() =>
+            {
+                List<string> list = Misc.serviceObject().GetBank(prefs.GetString("AgentId", "")).ToList();
+                RunOnUiThread(() =>
+                {
+                    Spinner BankSpinner = (Spinner)FindViewById(Resource.Id.BankSpinner);
+                    var adapter1 = new ArrayAdapter<string>(this, Android.Resource.Layout.SimpleSpinnerItem, list);
+                    adapter1.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerItem);
+                    BankSpinner.Adapter = adapter1;
+
+                    BankSpinner.ItemSelected += new EventHandler<AdapterView.ItemSelectedEventArgs>(bankItemSelectedHandler);
+                });
+                progress.Dismiss();
+            })).Start();
         }
 
         private void bankItemSelectedHandler(object sender, AdapterView.ItemSelectedEventArgs e)
