@@ -40,7 +40,7 @@ namespace b2bMobile
 
 			AddTab ("Recharge", Resource.Drawable.recharge, new RechargeTabFragment ());
 			AddTab ("DTH", Resource.Drawable.dth, new DTHTabFragment ());
-			AddTab ("BroadBand", Resource.Drawable.broadband, new BraodBandTabFragment ());
+			AddTab ("BroadBand", Resource.Drawable.broadband, new BroadBandTabFragment ());
 
 			ActionBar.SetStackedBackgroundDrawable (new ColorDrawable (Color.ParseColor ("#DDDDDD")));
 
@@ -145,7 +145,7 @@ namespace b2bMobile
 				return view;
 			}
 		}
-		class BraodBandTabFragment : Fragment
+		class BroadBandTabFragment : Fragment
 		{
 			public  string[] rechageData = new string []{"Tataphoton","MTS","RelianceConnect","Ticona"};
 			public override View OnCreateView (LayoutInflater inflater, ViewGroup container,Bundle savedInstanceState)

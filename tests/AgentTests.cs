@@ -12,7 +12,7 @@ namespace b2bMobile.Tests
         [Fact]
         public void StartOpensLoginAndItsScreens()
         {
-            var run = Run(server, "tap txtcallus", "tap btnforgotpwd", "back", "tap btnagentRegister", "start b2bMobile.MainActivity", "tap myButton", "tap myButton", "start b2bMobile.ConfirmaritonMassage");
+            var run = Run(server, "tap txtcallus", "tap btnforgotpwd", "back", "tap btnagentRegister", "start b2bMobile.MainActivity", "tap myButton", "tap myButton", "start b2bMobile.ConfirmationMessage");
             Assert.Equal(0, run.ExitCode);
             Assert.StartsWith("== b2bMobile.Login \"TravelHubB2B\"", run.Text);
             Assert.Contains("$ tap txtcallus\n== b2bMobile.Login", run.Text);

@@ -125,7 +125,7 @@ namespace b2bMobile.Agent
                                             WebView wv_payment = FindViewById<WebView>(Resource.Id.cpPayment);
                                             WebSettings webSettings = wv_payment.Settings;
                                             webSettings.JavaScriptEnabled = true;
-                                            wv_payment.SetWebViewClient(new wvHandller(this, PGDetails[0].ME_OrderID));
+                                            wv_payment.SetWebViewClient(new PaymentWebViewClient(this, PGDetails[0].ME_OrderID));
                                             wv_payment.PostUrl(url, EncodingUtils.GetBytes(postData, "BASE64"));
 
                                         }

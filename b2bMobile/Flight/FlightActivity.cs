@@ -42,7 +42,7 @@ namespace b2bMobile.Flight
                         
                         string _strJson;
                         if (Intent.GetStringExtra("SelectedFligt") == "R")
-                        { _strJson = abc._strQueryO; }
+                        { _strJson = SelectedFlights._strQueryO; }
                         else
                         { _strJson = Intent.GetStringExtra("SelectedFligt") ?? "Data not available"; }
 
@@ -58,7 +58,7 @@ namespace b2bMobile.Flight
                         AddTab(objFSEL.OrgDestFrom + "-" + objFSEL.OrgDestTo, Resource.Drawable.plane_take_off, new OutBound(objFSELList, _strJson, "O"));
                         if (Intent.GetStringExtra("SelectedFligt") == "R")
                         {
-                            objFSELList = (List<FlightSearchResults>)JsonConvert.DeserializeObject(abc._strQueryR, typeof(List<FlightSearchResults>));
+                            objFSELList = (List<FlightSearchResults>)JsonConvert.DeserializeObject(SelectedFlights._strQueryR, typeof(List<FlightSearchResults>));
                             objFSEL = objFSELList[0];
                             _strTotalFare = (float.Parse(_strTotalFare) + (float)objFSEL.TotalFare).ToString();
                             AddTab(objFSEL.OrgDestFrom + "-" + objFSEL.OrgDestTo, Resource.Drawable.plane_land, new OutBound(objFSELList, jsonstring, "R"));
@@ -141,16 +141,16 @@ namespace b2bMobile.Flight
                     Intent PaxInfo = new Intent(inflater.Context, typeof(PaxInfo));
                     var pref = Android.Preferences.PreferenceManager.GetDefaultSharedPreferences(inflater.Context);
                     string strAgntID=pref.GetString("AgentId", "");
-                    string strJson = (_strJtype == "R") ? (_strJson + "INBOUNDCONTAININGBOOKING" + abc._strQueryR) : (_strJson);
+                    string strJson = (_strJtype == "R") ? (_strJson + "INBOUNDCONTAININGBOOKING" + SelectedFlights._strQueryR) : (_strJson);
                     var progressDialog = ProgressDialog.Show(inflater.Context, "", "Please wait...", true);
                     new Thread(new ThreadStart(delegate
                     {
                         PaxInfo.PutExtra("SourceDest", objService.Pricing(strJson, strAgntID));
-                        if (abc._strQueryR == "")
+                        if (SelectedFlights._strQueryR == "")
                         {
                             StartActivity(PaxInfo);
                         }
-                        else if (abc._strQueryR != "" && _strJtype == "R")
+                        else if (SelectedFlights._strQueryR != "" && _strJtype == "R")
                         {
                             StartActivity(PaxInfo);
                         }                   

@@ -35,8 +35,8 @@ namespace b2bMobile.Flight
         {
             string _strSearchQuery;
             
-			abc._strQueryO="";
-			abc._strQueryR="";
+			SelectedFlights._strQueryO="";
+			SelectedFlights._strQueryR="";
 			ProgressDialog progressDialog;
             string[] sourcedest;
             try

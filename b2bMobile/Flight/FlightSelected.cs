@@ -590,7 +590,7 @@ namespace b2bMobile.Flight
     }
 
 
-    public static class abc
+    public static class SelectedFlights
     {
         public static string _strQueryO { get; set; }
         public static string _strQueryR { get; set; }

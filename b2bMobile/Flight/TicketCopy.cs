@@ -24,10 +24,10 @@ namespace b2bMobile.Flight
 
             string BookingResponse = Intent.GetStringExtra("BookingResponse") ?? "";
             TextView tvMessage = FindViewById<TextView>(Resource.Id.tvmessage);
-            List<TicketReportAdap> tickets = null;
+            List<TicketDetail> tickets = null;
             try
             {
-                tickets = JsonConvert.DeserializeObject<List<TicketReportAdap>>(BookingResponse);
+                tickets = JsonConvert.DeserializeObject<List<TicketDetail>>(BookingResponse);
             }
             catch (JsonException)
             {
@@ -56,12 +56,12 @@ namespace b2bMobile.Flight
         }
     }
 
-    public class TicketCopyAdapter : BaseAdapter<TicketReportAdap>
+    public class TicketCopyAdapter : BaseAdapter<TicketDetail>
     {
         Context _CurrentContext;
-        List<TicketReportAdap> OBJTKT;
+        List<TicketDetail> OBJTKT;
 
-        public TicketCopyAdapter(Context currentContext, List<TicketReportAdap> TicketInfo)
+        public TicketCopyAdapter(Context currentContext, List<TicketDetail> TicketInfo)
         {
             _CurrentContext = currentContext;
             OBJTKT = TicketInfo;
@@ -74,7 +74,7 @@ namespace b2bMobile.Flight
 
         public override View GetView(int position, View convertView, ViewGroup parent)
         {
-            TicketReportAdap t = OBJTKT[position];
+            TicketDetail t = OBJTKT[position];
             if (convertView == null)
             {
                 convertView = LayoutInflater.From(_CurrentContext).Inflate(Resource.Layout.BookingMessage, null);
@@ -97,7 +97,7 @@ namespace b2bMobile.Flight
             get { return OBJTKT.Count; }
         }
 
-        public override TicketReportAdap this[int position]
+        public override TicketDetail this[int position]
         {
             get { return OBJTKT[position]; }
         }

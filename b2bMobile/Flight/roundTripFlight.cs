@@ -29,8 +29,8 @@ namespace b2bMobile.Flight
             ActionBar.SetBackgroundDrawable(new ColorDrawable(Color.ParseColor("#b21e55")));
             ActionBar.Subtitle = Intent.GetStringExtra("SourceDest");
             string _strSearchQuery = Intent.GetStringExtra("SearchQuery");
-            abc._strQueryO = "";
-            abc._strQueryR = "";
+            SelectedFlights._strQueryO = "";
+            SelectedFlights._strQueryR = "";
 
             ProgressDialog progressDialog = ProgressDialog.Show(this, "", "We are searching" + System.Environment.NewLine + "Please wait....", true);
             progressDialog.SetProgressStyle(ProgressDialogStyle.Spinner);
@@ -56,8 +56,8 @@ namespace b2bMobile.Flight
                         Button btnSelect = FindViewById<Button>(Resource.Id.btncontinue);
                         btnSelect.Click += delegate
                         {
-                            abc._strQueryO = JsonConvert.SerializeObject(objOutbound);
-                            abc._strQueryR = JsonConvert.SerializeObject(objInbound);
+                            SelectedFlights._strQueryO = JsonConvert.SerializeObject(objOutbound);
+                            SelectedFlights._strQueryR = JsonConvert.SerializeObject(objInbound);
                             Intent intent = new Intent(this, typeof(FlightActivity));
                             intent.PutExtra("SelectedFligt", "R");
                             StartActivity(intent);

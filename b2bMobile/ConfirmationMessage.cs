@@ -9,7 +9,7 @@ using System.Security.Cryptography;
 namespace b2bMobile
 {
     [Activity(Label = "ConfirmationMessage", MainLauncher = false, Theme = "@style/CustomTheme", ScreenOrientation = Android.Content.PM.ScreenOrientation.Portrait)]
-    public class ConfirmaritonMassage : Activity
+    public class ConfirmationMessage : Activity
     {
         protected override void OnCreate(Bundle bundle)
         {

@@ -8,11 +8,11 @@ using Newtonsoft.Json;
 using Android.App;
 namespace b2bMobile.Agent
 {
-    class wvHandller : Android.Webkit.WebViewClient
+    class PaymentWebViewClient : Android.Webkit.WebViewClient
     {
         Android.App.Activity context;
         string OrderId = "";
-        public wvHandller(Android.App.Activity cont, string OID)
+        public PaymentWebViewClient(Android.App.Activity cont, string OID)
         {
             context = cont;
             OrderId = OID;

@@ -1,7 +1,7 @@
 using Android.Widget;
 namespace b2bMobile
 {
-    public class TicketReportAdap
+    public class TicketDetail
     {
         public string OrderId { get; set; }
         public string GdsPnr { get; set; }
