@@ -21,7 +21,7 @@ public class FlightResult
         {
             string[] strArray = _strSearchQuery.Split('/');
 
-            string strsq = b2bMobile.Misc.serviceObject().Availibility(strArray[0].ToString(), strArray[1].ToString(), strArray[2].ToString(), strArray[3].ToString(), strArray[4].ToString(), Convert.ToInt16(strArray[5].ToString()), Convert.ToInt16(strArray[6].ToString()), Convert.ToInt16(strArray[7].ToString()), strArray[8].ToString(), strArray[9].ToString(), strArray[10].ToString(), "", strArray[11].ToString());
+            string strsq = b2bMobile.Misc.serviceObject().Availibility(strArray[0], strArray[1], strArray[2], strArray[3], strArray[4], Convert.ToInt16(strArray[5]), Convert.ToInt16(strArray[6]), Convert.ToInt16(strArray[7]), strArray[8], strArray[9], strArray[10], "", strArray[11]);
 
             objFLR = JsonConvert.DeserializeObject<List<List<b2bMobile.Flight.FlightSearchResults>>>(strsq);
 

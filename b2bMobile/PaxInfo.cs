@@ -393,14 +393,14 @@ namespace b2bMobile
                                     }
 
                                     string[] TypeGetInfo = pax.PAXDETAILS.Split(',');
-                                    if (((string)TypeGetInfo[3]).ToString().Trim() != "N/A")
+                                    if (TypeGetInfo[3].Trim() != "N/A")
                                     {
                                         objInfo = new PaxInformation
                                         {
-                                            TITLE = ((string)TypeGetInfo[0]).ToString(),
-                                            FNAME = ((string)TypeGetInfo[1]).ToString(),
-                                            LNAME = ((string)TypeGetInfo[2]).ToString(),
-                                            AGE = ((string)TypeGetInfo[3]).ToString(),
+                                            TITLE = TypeGetInfo[0],
+                                            FNAME = TypeGetInfo[1],
+                                            LNAME = TypeGetInfo[2],
+                                            AGE = TypeGetInfo[3],
                                             PAXTYPE = pax.PAXIDEN.Substring(0,pax.PAXIDEN.Length-1)
                                         };
                                     }
@@ -408,9 +408,9 @@ namespace b2bMobile
                                     { 
                                         objInfo = new PaxInformation
                                         {
-                                            TITLE = ((string)TypeGetInfo[0]).ToString(),
-                                            FNAME = ((string)TypeGetInfo[1]).ToString(),
-                                            LNAME = ((string)TypeGetInfo[2]).ToString(),
+                                            TITLE = TypeGetInfo[0],
+                                            FNAME = TypeGetInfo[1],
+                                            LNAME = TypeGetInfo[2],
                                             AGE = "",
                                             PAXTYPE = pax.PAXIDEN.Substring(0, pax.PAXIDEN.Length - 1)
                                         };

@@ -124,7 +124,7 @@ namespace b2bMobile
 
             if (Salesperson != "Select Sales Ref")
             {
-                register.SalesPerson = Salesperson.Split('(')[1].ToString();
+                register.SalesPerson = Salesperson.Split('(')[1];
             }
             else
             { 
@@ -207,7 +207,7 @@ namespace b2bMobile
                 progressDialog.Dismiss();
                 RunOnUiThread(() =>
                     {
-                        string agentId = MSG.Split('/')[0].ToString();
+                        string agentId = MSG.Split('/')[0];
                         SetContentView(Resource.Layout.ThankLayout);
                         var txtTitle = FindViewById<TextView>(Resource.Id.txtAgntThank_Title);
                         txtTitle.Text = "Your user Id is " + agentId + ".You are still inactive.";

@@ -41,7 +41,7 @@ namespace b2bMobile
                 string strres = Misc.serviceObject().GetUploadReport(AgencyId);
 
 
-                List<UploadReport> res = (List<UploadReport>)JsonConvert.DeserializeObject(strres, typeof(List<UploadReport>));
+                List<UploadReport> res = JsonConvert.DeserializeObject<List<UploadReport>>(strres);
 
                 RunOnUiThread(() =>
                 {

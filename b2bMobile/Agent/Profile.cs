@@ -31,19 +31,19 @@ namespace b2bMobile.Agent
                 AgencyDetail AgDet = Misc.serviceObject().AgencyDetails(strAgentID);
 
                 TextView tvAgnName = FindViewById<TextView>(Resource.Id.profAgnName);
-                tvAgnName.Text = ((object)AgDet.AGENCYNAME).ToString();
+                tvAgnName.Text = AgDet.AGENCYNAME.ToString();
 
                 TextView tvName = FindViewById<TextView>(Resource.Id.profName);
-                tvName.Text = ((object)AgDet.NAME).ToString();
+                tvName.Text = AgDet.NAME.ToString();
 
                 TextView tvmob = FindViewById<TextView>(Resource.Id.profMob);
-                tvmob.Text = ((object)AgDet.MOBILENO).ToString();
+                tvmob.Text = AgDet.MOBILENO.ToString();
 
                 TextView tvpan = FindViewById<TextView>(Resource.Id.profPan);
-                tvpan.Text = ((object)AgDet.PANNO).ToString();
+                tvpan.Text = AgDet.PANNO.ToString();
 
                 TextView tvemail = FindViewById<TextView>(Resource.Id.profEmail);
-                tvemail.Text = ((object)AgDet.EMAILID).ToString();
+                tvemail.Text = AgDet.EMAILID.ToString();
 
                 TextView tvcredit = FindViewById<TextView>(Resource.Id.profCredit);
                 tvcredit.Text = AgDet.CREDITLIMIT.ToString() + "/-";                

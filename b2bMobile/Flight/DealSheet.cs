@@ -101,7 +101,7 @@ namespace b2bMobile.Flight
                     LNBREF.Service1 objService = new LNBREF.Service1();
                     objService.Url = "http://b2b.pelletro.example/lnbmobile/service1.asmx";
                     string json = objService.AgentDealSheetDom(Type, "Domestic");
-                    List<DealSheetPro> ObjDeal = (List<DealSheetPro>)JsonConvert.DeserializeObject(json, (typeof(List<DealSheetPro>)));
+                    List<DealSheetPro> ObjDeal = JsonConvert.DeserializeObject<List<DealSheetPro>>(json);
 
                     activity.RunOnUiThread(() =>
                     {
@@ -130,7 +130,7 @@ namespace b2bMobile.Flight
                     LNBREF.Service1 objService = new LNBREF.Service1();
                     objService.Url = "http://b2b.pelletro.example/lnbmobile/service1.asmx";
                     string json = objService.AgentDealSheetIntl(Type, "CommissionPLB");
-                    List<DealSheetPro> ObjDeal = (List<DealSheetPro>)JsonConvert.DeserializeObject(json, (typeof(List<DealSheetPro>)));
+                    List<DealSheetPro> ObjDeal = JsonConvert.DeserializeObject<List<DealSheetPro>>(json);
 
                     activity.RunOnUiThread(() =>
                     {

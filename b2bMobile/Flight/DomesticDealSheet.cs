@@ -24,7 +24,7 @@ namespace b2bMobile.Flight
                 LNBREF.Service1 objService = new LNBREF.Service1();
                 objService.Url = "http://b2b.pelletro.example/lnbmobile/service1.asmx";
                 string json = objService.AgentDealSheetDom("Type16", "Domestic");
-                List<DealSheetPro> ObjDeal = (List<DealSheetPro>)JsonConvert.DeserializeObject(json, (typeof(List<DealSheetPro>)));
+                List<DealSheetPro> ObjDeal = JsonConvert.DeserializeObject<List<DealSheetPro>>(json);
 
                 RunOnUiThread(() =>
                 {

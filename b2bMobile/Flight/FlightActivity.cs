@@ -50,7 +50,7 @@ namespace b2bMobile.Flight
 
                         string jsonstring = _strJson;
                         jsonstring = jsonstring.Replace('@', ' ');
-                        objFSELList = (List<FlightSearchResults>)JsonConvert.DeserializeObject(jsonstring, typeof(List<FlightSearchResults>));
+                        objFSELList = JsonConvert.DeserializeObject<List<FlightSearchResults>>(jsonstring);
                         _strJson = jsonstring;
                         objFSEL = objFSELList[0];
                         float _strFare = (float)objFSEL.TotalFare;
@@ -58,7 +58,7 @@ namespace b2bMobile.Flight
                         AddTab(objFSEL.OrgDestFrom + "-" + objFSEL.OrgDestTo, Resource.Drawable.plane_take_off, new OutBound(objFSELList, _strJson, "O"));
                         if (Intent.GetStringExtra("SelectedFligt") == "R")
                         {
-                            objFSELList = (List<FlightSearchResults>)JsonConvert.DeserializeObject(SelectedFlights._strQueryR, typeof(List<FlightSearchResults>));
+                            objFSELList = JsonConvert.DeserializeObject<List<FlightSearchResults>>(SelectedFlights._strQueryR);
                             objFSEL = objFSELList[0];
                             _strTotalFare = (float.Parse(_strTotalFare) + (float)objFSEL.TotalFare).ToString();
                             AddTab(objFSEL.OrgDestFrom + "-" + objFSEL.OrgDestTo, Resource.Drawable.plane_land, new OutBound(objFSELList, jsonstring, "R"));
