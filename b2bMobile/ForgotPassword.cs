@@ -46,22 +46,16 @@ namespace b2bMobile
                         var txtemail = FindViewById<EditText>(Resource.Id.txtpwd_Email);
                         var txtMobileNo = FindViewById<EditText>(Resource.Id.txtpwd_MobileNo);
                         LNBREF.ForgotPassword forgotpassword = new LNBREF.ForgotPassword();
-                        bool pwd1;
-                        pwd1 = validation(txtusername, txtusername.Text, "Please enter agentid.");
-                        if (pwd1)
+                        if (validation(txtusername, txtusername.Text, "Please enter agentid."))
                         {
                             return;
                         }
-                        bool pwd3;
-                        pwd3 = validation(txtMobileNo, txtMobileNo.Text, "Please enter mobile no.");
-                        if (pwd3)
+                        if (validation(txtMobileNo, txtMobileNo.Text, "Please enter mobile no."))
                         {
                             return;
                         }
 
-                        bool pwd2;
-                        pwd2 = validation(txtemail, txtemail.Text, "Please enter email id.");
-                        if (pwd2)
+                        if (validation(txtemail, txtemail.Text, "Please enter email id."))
                         {
                             return;
                         }

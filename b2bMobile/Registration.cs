@@ -132,30 +132,14 @@ namespace b2bMobile
             }
             register.Title = Title;
             string MSG = "";
-            bool pwd1;
-            pwd1 = validation(txtfname, register.FName, "Please enter first name.");
-            if (pwd1) { return; }
-            bool pwd2;
-            pwd2 = validation(txtlname, register.LName, "Please enter last name.");
-            if (pwd2) { return; }
-            bool pwd3;
-            pwd3 = validation(txtaddress, register.Address, "Please enter address.");
-            if (pwd3) { return; }
-            bool pwd15;
-            pwd15 = validation(txtcountry, register.Country, "Please enter country.");
-            if (pwd15) { return; }
-            bool pwd5;
-            pwd5 = validation(txtstate, register.State, "Please enter state.");
-            if (pwd5) { return; }
-            bool pwd4;
-            pwd4 = validation(txtcity, register.City, "Please enter city.");
-            if (pwd4) { return; }
-            bool pwd7;
-            pwd7 = validation(txtMobileNo, register.Mobile, "Please enter mobile no.");
-            if (pwd7) { return; }
-            bool pwd8;
-            pwd8 = validation(txtemail, register.Email, "Please enter emailid.");
-            if (pwd8) { return; }
+            if (validation(txtfname, register.FName, "Please enter first name.")) { return; }
+            if (validation(txtlname, register.LName, "Please enter last name.")) { return; }
+            if (validation(txtaddress, register.Address, "Please enter address.")) { return; }
+            if (validation(txtcountry, register.Country, "Please enter country.")) { return; }
+            if (validation(txtstate, register.State, "Please enter state.")) { return; }
+            if (validation(txtcity, register.City, "Please enter city.")) { return; }
+            if (validation(txtMobileNo, register.Mobile, "Please enter mobile no.")) { return; }
+            if (validation(txtemail, register.Email, "Please enter emailid.")) { return; }
 
             if (!Patterns.EmailAddress.Matcher(register.Email).Matches())
             {
@@ -168,18 +152,10 @@ namespace b2bMobile
                 Alertix.Show(FragmentManager, "dialog");
                 return;
             }
-            bool pwd9;
-            pwd9 = validation(txtAgencyName, register.AgencyName, "Please enter agency name.");
-            if (pwd9) { return; }
-            bool pwd10;
-            pwd10 = validation(txtPan, register.Pan, "Please enter Pan no.");
-            if (pwd10) { return; }
-            bool pwd11;
-            pwd11 = validation(txtpassword, register.Password, "Please enter Password.");
-            if (pwd11) { return; }
-            bool pwd12;
-            pwd12 = validation(txtconpassword, txtconpassword.Text, "Please enter Confirmation Password.");
-            if (pwd12) { return; }
+            if (validation(txtAgencyName, register.AgencyName, "Please enter agency name.")) { return; }
+            if (validation(txtPan, register.Pan, "Please enter Pan no.")) { return; }
+            if (validation(txtpassword, register.Password, "Please enter Password.")) { return; }
+            if (validation(txtconpassword, txtconpassword.Text, "Please enter Confirmation Password.")) { return; }
             if (register.Password != txtconpassword.Text)
             {
                 var Alertix = new CustomDialogFragment();

@@ -46,8 +46,7 @@ namespace b2bMobile.Agent
 
             btnSubmit.Click += (sender, e) =>
             {
-                bool val = validation(Amount, Amount.Text, "Please enter amount.");
-                if (val == true)
+                if (validation(Amount, Amount.Text, "Please enter amount."))
                 {
                     return;
                 }
@@ -60,20 +59,17 @@ namespace b2bMobile.Agent
             };
             btndone.Click += delegate
             {
-                bool val1 = validation(FName, FName.Text, "Please enter first name.");
-                if (val1 == true)
+                if (validation(FName, FName.Text, "Please enter first name."))
                 {
                     return;
                 }
 
-                bool val2 = validation(LName, LName.Text, "Please enter last name.");
-                if (val2 == true)
+                if (validation(LName, LName.Text, "Please enter last name."))
                 {
                     return;
                 }
 
-                bool val3 = validation(Amount, Amount.Text, "Please enter amount.");
-                if (val3 == true)
+                if (validation(Amount, Amount.Text, "Please enter amount."))
                 {
                     return;
                 }

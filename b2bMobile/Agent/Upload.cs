@@ -129,8 +129,7 @@ namespace b2bMobile.Agent
                     TextView BranchName = FindViewById<TextView>(Resource.Id.BranchName);
                     TextView Account = FindViewById<TextView>(Resource.Id.Account);
 
-                    bool validationBool = validation(Amount, Amount.Text, "Please Enter Amount.");
-                    if (validationBool)
+                    if (validation(Amount, Amount.Text, "Please Enter Amount."))
                     {
                         return;
                     }
@@ -157,8 +156,7 @@ namespace b2bMobile.Agent
                             return;
                         }
 
-                        bool vb = validation(BC, BC.Text, "Please enter branch code.");
-                        if (vb)
+                        if (validation(BC, BC.Text, "Please enter branch code."))
                         {
                             return;
                         }
@@ -166,14 +164,12 @@ namespace b2bMobile.Agent
                     }
                     else if (DepositeType == "Cash")
                     {
-                        bool vb = validation(DepositeCity, DepositeCity.Text, "Please enter deposite city.");
-                        if (vb)
+                        if (validation(DepositeCity, DepositeCity.Text, "Please enter deposite city."))
                         {
                             return;
                         }
 
-                        bool vbb = validation(DepositeDate, DepositeDate.Text, "Please enter deposite date.");
-                        if (vbb)
+                        if (validation(DepositeDate, DepositeDate.Text, "Please enter deposite date."))
                         {
                             return;
                         }
@@ -189,8 +185,7 @@ namespace b2bMobile.Agent
                             return;
                         }
 
-                        bool vbb1 = validation(ConcernPerson, ConcernPerson.Text, "Please enter concern person.");
-                        if (vbb1)
+                        if (validation(ConcernPerson, ConcernPerson.Text, "Please enter concern person."))
                         {
                             return;
                         }
@@ -210,32 +205,27 @@ namespace b2bMobile.Agent
                             return;
                         }
 
-                        bool vbb = validation(ChequeDate, ChequeDate.Text, "Please enter cheque date.");
-                        if (vbb)
+                        if (validation(ChequeDate, ChequeDate.Text, "Please enter cheque date."))
                         {
                             return;
                         }
 
-                        bool vb1 = validation(ChequeNo, ChequeNo.Text, "Please enter cheque number.");
-                        if (vb1)
+                        if (validation(ChequeNo, ChequeNo.Text, "Please enter cheque number."))
                         {
                             return;
                         }
 
-                        bool vb11 = validation(BankName, BankName.Text, "Please enter bank name.");
-                        if (vb11)
+                        if (validation(BankName, BankName.Text, "Please enter bank name."))
                         {
                             return;
                         }
-                        bool vb12 = validation(BankAreaCode_chq, BankAreaCode_chq.Text, "Please enter bank bank area code.");
-                        if (vb12)
+                        if (validation(BankAreaCode_chq, BankAreaCode_chq.Text, "Please enter bank bank area code."))
                         {
                             return;
                         }
                     }
 
-                    bool vbb2 = validation(Remark, Remark.Text, "Please enter remark.");
-                    if (vbb2)
+                    if (validation(Remark, Remark.Text, "Please enter remark."))
                     {
                         return;
                     }
