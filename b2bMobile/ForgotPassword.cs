@@ -62,13 +62,13 @@ namespace b2bMobile
 
                         if (!Patterns.EmailAddress.Matcher(txtemail.Text).Matches())
                         {
-                            var Alertix = new CustomDialogFragment();
-                            var transaction1x = FragmentManager.BeginTransaction();
-                            Alertix.Arguments = new Bundle();
-                            Alertix.Arguments.PutString("msg", "Please email Id seems to be incorrect.");
-                            transaction1x.Commit();
+                            var fragment = new CustomDialogFragment();
+                            var transaction = FragmentManager.BeginTransaction();
+                            fragment.Arguments = new Bundle();
+                            fragment.Arguments.PutString("msg", "Please email Id seems to be incorrect.");
+                            transaction.Commit();
                             progressDialog.Dismiss();
-                            Alertix.Show(FragmentManager, "dialog");
+                            fragment.Show(FragmentManager, "dialog");
                             return;
                         }
 

@@ -143,13 +143,13 @@ namespace b2bMobile
 
             if (!Patterns.EmailAddress.Matcher(register.Email).Matches())
             {
-                var Alertix = new CustomDialogFragment();
-                var transaction1x = FragmentManager.BeginTransaction();
-                Alertix.Arguments = new Bundle();
-                Alertix.Arguments.PutString("msg", "Please email Id seems to be incorrect.");
-                transaction1x.Commit();
+                var fragment = new CustomDialogFragment();
+                var transaction = FragmentManager.BeginTransaction();
+                fragment.Arguments = new Bundle();
+                fragment.Arguments.PutString("msg", "Please email Id seems to be incorrect.");
+                transaction.Commit();
                 progressDialog.Dismiss();
-                Alertix.Show(FragmentManager, "dialog");
+                fragment.Show(FragmentManager, "dialog");
                 return;
             }
             if (validation(txtAgencyName, register.AgencyName, "Please enter agency name.")) { return; }
@@ -158,13 +158,13 @@ namespace b2bMobile
             if (validation(txtconpassword, txtconpassword.Text, "Please enter Confirmation Password.")) { return; }
             if (register.Password != txtconpassword.Text)
             {
-                var Alertix = new CustomDialogFragment();
-                var transaction1x = FragmentManager.BeginTransaction();
-                Alertix.Arguments = new Bundle();
-                Alertix.Arguments.PutString("msg", "Password and confirmation password are not matching. ");
-                transaction1x.Commit();
+                var fragment = new CustomDialogFragment();
+                var transaction = FragmentManager.BeginTransaction();
+                fragment.Arguments = new Bundle();
+                fragment.Arguments.PutString("msg", "Password and confirmation password are not matching. ");
+                transaction.Commit();
                 progressDialog.Dismiss();
-                Alertix.Show(FragmentManager, "dialog");
+                fragment.Show(FragmentManager, "dialog");
                 return;
             }
 
@@ -197,13 +197,13 @@ namespace b2bMobile
             else if (MSG.Trim() == "You Have Alreday Registered with TravelHub")
             {
 
-                var Alertix = new CustomDialogFragment();
-                var transaction1x = FragmentManager.BeginTransaction();
-                Alertix.Arguments = new Bundle();
-                Alertix.Arguments.PutString("msg", "You Have Alreday Registered with TravelHub");
-                transaction1x.Commit();
+                var fragment = new CustomDialogFragment();
+                var transaction = FragmentManager.BeginTransaction();
+                fragment.Arguments = new Bundle();
+                fragment.Arguments.PutString("msg", "You Have Alreday Registered with TravelHub");
+                transaction.Commit();
                 progressDialog.Dismiss();
-                Alertix.Show(FragmentManager, "dialog");
+                fragment.Show(FragmentManager, "dialog");
             }
             else if (MSG.Trim().Contains("Error"))
             {

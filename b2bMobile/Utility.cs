@@ -93,14 +93,14 @@ namespace b2bMobile
 		}
 		class RechargeTabFragment : Fragment
 		{
-			public string[] rechageData = new string []{ "Aircel","Airtel","AirtelMoney","BSNL","Docomo","Idea","TataIndicom","Loop","MTNL","MTS","RelianceGSM","RelianceCDMA","Uninor","Videocon","Virgin","Vodafone"  };
+			public string[] rechargeData = new string []{ "Aircel","Airtel","AirtelMoney","BSNL","Docomo","Idea","TataIndicom","Loop","MTNL","MTS","RelianceGSM","RelianceCDMA","Uninor","Videocon","Virgin","Vodafone"  };
 			public override View OnCreateView (LayoutInflater inflater, ViewGroup container,Bundle savedInstanceState)
 			{
 				base.OnCreateView(inflater, container, savedInstanceState);
 				var view=inflater.Inflate(Resource.Layout.DTH,container,false);
 				TextView tvLast = view.FindViewById<TextView>(Resource.Id.tvLast);
 				tvLast.Visibility = ViewStates.Gone;
-				ArrayAdapter <String> rechargeDataAdapter = new ArrayAdapter <String> (inflater.Context, Resource.Layout.MyTextView, rechageData); 
+				ArrayAdapter <String> rechargeDataAdapter = new ArrayAdapter <String> (inflater.Context, Resource.Layout.MyTextView, rechargeData); 
 				ListView gridviewRecharge = view.FindViewById<ListView> (Resource.Id.gridviewRecharge);
 				gridviewRecharge.Adapter= rechargeDataAdapter; 
 				gridviewRecharge.ItemClick+= delegate(object sender, AdapterView.ItemClickEventArgs args) 
@@ -120,14 +120,14 @@ namespace b2bMobile
 		}
 		class DTHTabFragment : Fragment
 		{
-			public string[] rechageData = new string []{"Airtel Digital TV","Big TV","Dish TV","Sun Direct","Tata Sky","Videocon d2h"};
+			public string[] rechargeData = new string []{"Airtel Digital TV","Big TV","Dish TV","Sun Direct","Tata Sky","Videocon d2h"};
 			public override View OnCreateView (LayoutInflater inflater, ViewGroup container,Bundle savedInstanceState)
 			{
 				base.OnCreateView(inflater, container, savedInstanceState);
 				var view=inflater.Inflate(Resource.Layout.DTH,container,false);
 				TextView tvLast = view.FindViewById<TextView>(Resource.Id.tvLast);
 				tvLast.Visibility = ViewStates.Gone;
-				ArrayAdapter <String> rechargeDataAdapter = new ArrayAdapter <String> (inflater.Context, Resource.Layout.MyTextView, rechageData); 
+				ArrayAdapter <String> rechargeDataAdapter = new ArrayAdapter <String> (inflater.Context, Resource.Layout.MyTextView, rechargeData); 
 				ListView gridviewRecharge = view.FindViewById<ListView> (Resource.Id.gridviewRecharge);
 				gridviewRecharge.Adapter= rechargeDataAdapter; 
 				gridviewRecharge.ItemClick+= delegate(object sender, AdapterView.ItemClickEventArgs args) 
@@ -147,14 +147,14 @@ namespace b2bMobile
 		}
 		class BroadBandTabFragment : Fragment
 		{
-			public  string[] rechageData = new string []{"Tataphoton","MTS","RelianceConnect","Ticona"};
+			public  string[] rechargeData = new string []{"Tataphoton","MTS","RelianceConnect","Ticona"};
 			public override View OnCreateView (LayoutInflater inflater, ViewGroup container,Bundle savedInstanceState)
 			{
 				base.OnCreateView(inflater, container, savedInstanceState);
 				var view=inflater.Inflate(Resource.Layout.DTH,container,false);
 				TextView tvLast = view.FindViewById<TextView>(Resource.Id.tvLast);
 				tvLast.Visibility = ViewStates.Gone;
-				ArrayAdapter <String> rechargeDataAdapter = new ArrayAdapter <String> (inflater.Context, Resource.Layout.MyTextView, rechageData); 
+				ArrayAdapter <String> rechargeDataAdapter = new ArrayAdapter <String> (inflater.Context, Resource.Layout.MyTextView, rechargeData); 
 				ListView gridviewRecharge = view.FindViewById<ListView> (Resource.Id.gridviewRecharge);
 				gridviewRecharge.Adapter= rechargeDataAdapter; 
 				gridviewRecharge.ItemClick+= delegate(object sender, AdapterView.ItemClickEventArgs args) 
@@ -218,7 +218,7 @@ namespace b2bMobile
 		//Form
 		class UtilityForm : Fragment
 		{
-			public string[] rechageData = new string []{"Andhra Pradesh","Assam","Bihar","Chennai","Delhi","Gujrat",
+			public string[] rechargeData = new string []{"Andhra Pradesh","Assam","Bihar","Chennai","Delhi","Gujrat",
 			"Haryana","Himachal Pradesh","Kernataka","Kerela","Kolkatta","Madhya Pradesh","Maharashtra","Mumbai",
 				"NorthEast","Orissa","Punjab","Rajasthan","Tamilnadu","Uttar Pradesh(East)","Uttar Pradesh(West)","Uttaranchal","West Bengal","Jammu and Kashmir"};
 			string Circle="";
@@ -330,7 +330,7 @@ namespace b2bMobile
 						{
 								if (str == "")
 								{	
-									string Operator = GetOperaterCode(Arguments.GetString("Provider"),Arguments.GetString("Service")); 
+									string Operator = GetOperatorCode(Arguments.GetString("Provider"),Arguments.GetString("Service")); 
 									string State = ""; 
 								ISharedPreferences pref = Android.Preferences.PreferenceManager.GetDefaultSharedPreferences(inflater.Context); 
 								string AgentId=pref.GetString("AgentId","");
@@ -423,7 +423,7 @@ namespace b2bMobile
 				var spinner = (Spinner)sender;
 				Circle = Convert.ToString(spinner.GetItemAtPosition(e.Position));
 			}
-			public string GetOperaterCode(string operatorName,string service)
+			public string GetOperatorCode(string operatorName,string service)
 			{
 				string op="";
 				if(service.ToLower() == "mobile")

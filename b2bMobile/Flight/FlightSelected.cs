@@ -35,8 +35,8 @@ namespace b2bMobile.Flight
             TextView tv = (TextView)sender;
             Toast.MakeText(this, tv.Id.ToString(), ToastLength.Long);
         }
-        public String[] rechageData = new String[] { "Bombay(BOM),IN", "Chennai(MAA),IN", "Delhi(DEL),IN", "Goa(GOI),IN", "Kolkata(CCU),IN", "Banglore(BLR),IN", "Ahmadabaad(AMD),IN", "Luckhnow(LKO),IN" };
-        public String[] AilineData = new String[8] { "SpiceJet(SG)", "Indigo(6E)", "Goair(G8)", "AirIndia(AI)", "JetAirways(9W)", "JetConnect(S2)", "AirVentura(VA)", "AirCosta(LB)" };
+        public String[] cityData = new String[] { "Bombay(BOM),IN", "Chennai(MAA),IN", "Delhi(DEL),IN", "Goa(GOI),IN", "Kolkata(CCU),IN", "Banglore(BLR),IN", "Ahmadabaad(AMD),IN", "Luckhnow(LKO),IN" };
+        public String[] AirlineData = new String[8] { "SpiceJet(SG)", "Indigo(6E)", "Goair(G8)", "AirIndia(AI)", "JetAirways(9W)", "JetConnect(S2)", "AirVentura(VA)", "AirCosta(LB)" };
         List<CustomCalendarData> customData = new List<CustomCalendarData>();
         protected override void OnCreate(Bundle bundle)
         {
@@ -296,7 +296,7 @@ namespace b2bMobile.Flight
                     etcircle.Clickable = true;
                     listViewcircle.SaveEnabled = false;
 
-                    ArrayAdapter adapter = new ArrayAdapter(this, Resource.Layout.SimpleListItem1, rechageData);
+                    ArrayAdapter adapter = new ArrayAdapter(this, Resource.Layout.SimpleListItem1, cityData);
                     listViewcircle.Adapter = (IListAdapter)adapter;
                 }
             };
@@ -319,7 +319,7 @@ namespace b2bMobile.Flight
                     etcircle.Clickable = true;
                     listViewcircle.SaveEnabled = false;
 
-                    ArrayAdapter adapter = new ArrayAdapter(this, Resource.Layout.SimpleListItem1, rechageData);
+                    ArrayAdapter adapter = new ArrayAdapter(this, Resource.Layout.SimpleListItem1, cityData);
                     listViewcircle.Adapter = (IListAdapter)adapter;
                 }
 
@@ -344,7 +344,7 @@ namespace b2bMobile.Flight
                     etcircleAirline.Clickable = true;
                     listViewcircleAirline.SaveEnabled = false;
 
-                    ArrayAdapter adapter = new ArrayAdapter(this, Resource.Layout.SimpleListItem1, AilineData);
+                    ArrayAdapter adapter = new ArrayAdapter(this, Resource.Layout.SimpleListItem1, AirlineData);
                     listViewcircleAirline.Adapter = (IListAdapter)adapter;
                 }
             };
@@ -452,7 +452,7 @@ namespace b2bMobile.Flight
 
                 {
                     etcircle.Text = "";
-                    ArrayAdapter adapter = new ArrayAdapter(this, Resource.Layout.SimpleListItem1, rechageData);
+                    ArrayAdapter adapter = new ArrayAdapter(this, Resource.Layout.SimpleListItem1, cityData);
                     listViewcircle.Adapter = (IListAdapter)adapter;
                 }
 
@@ -515,14 +515,14 @@ namespace b2bMobile.Flight
                 }
 
                 ISharedPreferences _prefe = Android.Preferences.PreferenceManager.GetDefaultSharedPreferences(this);
-                String AgenecyId = _prefe.GetString("AgentId", "");
+                String AgencyId = _prefe.GetString("AgentId", "");
                 String _strFromId = txtTo.Text.Substring(txtTo.Text.IndexOf('(') + 1, 3);
                 String _strToId = tvForm.Text.Substring(tvForm.Text.IndexOf('(') + 1, 3);
                 TableLayouCalnderDept.Visibility = ViewStates.Gone;
 
                 String _jtype = (domFrom && domTo) ? "D" : "I";
 
-                String Query = _jtype + "/" + _strTrip + "/" + _strToId + "/" + _strFromId + "/" + _strDeptDate + "/" + tvAdultNo.Text + "/" + tvchildCount.Text + "/" + tvInfantCount.Text + "/" + AgenecyId + "/" + RoundTrip + "/" + _strArrDate + "/" + aid;
+                String Query = _jtype + "/" + _strTrip + "/" + _strToId + "/" + _strFromId + "/" + _strDeptDate + "/" + tvAdultNo.Text + "/" + tvchildCount.Text + "/" + tvInfantCount.Text + "/" + AgencyId + "/" + RoundTrip + "/" + _strArrDate + "/" + aid;
 
                 if (_strTrip == "R" && _jtype != "I" && RoundTrip != "GDSRTF" && RoundTrip != "LCCRTF")
                 {

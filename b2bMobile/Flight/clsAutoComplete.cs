@@ -344,14 +344,14 @@ namespace b2bMobile.Flight
 
                     
                     };
-            List<string> cityeAutoCompelete = Airline.Where(x => x.ToLower().Contains(text.ToLower())).ToList();
+            List<string> airlineAutoComplete = Airline.Where(x => x.ToLower().Contains(text.ToLower())).ToList();
 
-            if (cityeAutoCompelete.Count > 7)
+            if (airlineAutoComplete.Count > 7)
             {
 
-                cityeAutoCompelete.RemoveRange(7, cityeAutoCompelete.Count - 7);
+                airlineAutoComplete.RemoveRange(7, airlineAutoComplete.Count - 7);
             }
-            return cityeAutoCompelete.ToArray();
+            return airlineAutoComplete.ToArray();
 
         }
 

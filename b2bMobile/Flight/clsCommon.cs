@@ -4,9 +4,9 @@ namespace b2bMobile.Flight
 {
     public static class clsCommon
     {
-        public static string commonSplit(this string value, char splitor, int postion)
+        public static string commonSplit(this string value, char splitor, int position)
         {
-            string part = value.Split(splitor)[postion];
+            string part = value.Split(splitor)[position];
             return part;
         }
 
