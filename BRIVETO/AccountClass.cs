@@ -72,7 +72,7 @@ namespace BRIVETO
         public string AccountNumber { get; set; }
         public string BankName { get; set; }
     }
-    public class PGResponseDtails
+    public class PGResponseDetails
     {
         public string ORDERID { get; set; }
         public string TXNID { get; set; }
@@ -83,7 +83,7 @@ namespace BRIVETO
         public string OriginalAmount { get; set; }
         public string PaymentStatus { get; set; }
     }
-    public class PGDtails
+    public class PGDetails
     {
         public string MerchantID { get; set; }
         public string ME_TxnID { get; set; }

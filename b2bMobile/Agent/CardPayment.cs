@@ -85,7 +85,7 @@ namespace b2bMobile.Agent
                     ThreadStart childref = new ThreadStart(
                         () =>
                         {
-                            List<PGDtails> PGDetails;
+                            List<PGDetails> PGDetails;
                             ISharedPreferences SP2 = PreferenceManager.GetDefaultSharedPreferences(this);
                             string strAgentID = SP2.GetString("AgentId", "");
                             string strCustName = FName.Text + " " + LName.Text;
@@ -93,7 +93,7 @@ namespace b2bMobile.Agent
                             try
                             {
                                 resultstring = Misc.serviceObject().GetPGDetails(strAgentID, "Request", Convert.ToDouble(Amount.Text), strCustName);
-                                PGDetails = JsonConvert.DeserializeObject<List<PGDtails>>(resultstring);
+                                PGDetails = JsonConvert.DeserializeObject<List<PGDetails>>(resultstring);
 
                                 String sProductinfo = "Test Transaction ";
                                 String quantity = "1";

@@ -22,11 +22,11 @@ namespace b2bMobile.Agent
             if (url.Contains("203.0.113.10/EMVPG/EvrenixPgResponse.aspx"))
             {
                 string strResponse = "";
-                List<BRIVETO.PGResponseDtails> pgresp = new List<BRIVETO.PGResponseDtails>();
+                List<BRIVETO.PGResponseDetails> pgresp = new List<BRIVETO.PGResponseDetails>();
                 try
                 {
                     strResponse = Misc.serviceObject().GetPGResponseDetails(OrderId);
-                    pgresp = JsonConvert.DeserializeObject<List<BRIVETO.PGResponseDtails>>(strResponse);
+                    pgresp = JsonConvert.DeserializeObject<List<BRIVETO.PGResponseDetails>>(strResponse);
                 }
                 catch (Exception Ex)
                 {
