@@ -22,9 +22,7 @@ namespace EVRENIX
         }
         public static string ThumbPrint(string input)
         {
-            string _Thumbprint = getSHA2(input + "YOUR_THUMBPRINT_SALT_HERE");           
-
-            return _Thumbprint;
+            return getSHA2(input + "YOUR_THUMBPRINT_SALT_HERE");
         }
     }
 }

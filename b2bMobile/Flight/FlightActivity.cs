@@ -53,8 +53,7 @@ namespace b2bMobile.Flight
                         objFSELList = JsonConvert.DeserializeObject<List<FlightSearchResults>>(jsonstring);
                         _strJson = jsonstring;
                         objFSEL = objFSELList[0];
-                        float _strFare = (float)objFSEL.TotalFare;
-                        _strTotalFare = _strFare.ToString();
+                        _strTotalFare = ((float)objFSEL.TotalFare).ToString();
                         AddTab(objFSEL.OrgDestFrom + "-" + objFSEL.OrgDestTo, Resource.Drawable.plane_take_off, new OutBound(objFSELList, _strJson, "O"));
                         if (Intent.GetStringExtra("SelectedFligt") == "R")
                         {

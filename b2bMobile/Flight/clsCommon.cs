@@ -6,8 +6,7 @@ namespace b2bMobile.Flight
     {
         public static string commonSplit(this string value, char splitor, int position)
         {
-            string part = value.Split(splitor)[position];
-            return part;
+            return value.Split(splitor)[position];
         }
 
         public static DateTime convertDate(this string value)
