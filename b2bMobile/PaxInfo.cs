@@ -222,23 +222,19 @@ namespace b2bMobile
                         EditText fname = FindViewById<EditText>(Resource.Id.fname);
                         EditText lname = FindViewById<EditText>(Resource.Id.lname);
                         EditText dob = FindViewById<EditText>(Resource.Id.etmsg);
-                        bool vres;
-                        vres = this.validation(fname, fname.Text, "Please enter first name");
-                        if (vres)
+                        if (this.validation(fname, fname.Text, "Please enter first name"))
                         {
                             return;
                         }
 
-                        vres = this.validation(lname, lname.Text, "Please enter last name");
-                        if (vres)
+                        if (this.validation(lname, lname.Text, "Please enter last name"))
                         {
                             return;
                         }
 
                         if (!PaxType.ToUpper().Contains("ADULT"))
                         {
-                            vres = this.validation(dob, dob.Text, "Please select age from date picker");
-                            if (vres)
+                            if (this.validation(dob, dob.Text, "Please select age from date picker"))
                             {
                                 return;
                             }
@@ -417,9 +413,7 @@ namespace b2bMobile
                                     }
                                     objInfoList.Add(objInfo);
                                 }
-                                bool vres;
-                                vres = this.validation(EMAIL, EMAIL.Text, "Please enter email id");
-                                if (vres)
+                                if (this.validation(EMAIL, EMAIL.Text, "Please enter email id"))
                                 {
                                     return;
                                 }
@@ -435,8 +429,7 @@ namespace b2bMobile
 
                                     return;
                                 }
-                                vres = this.validation(Mobile, Mobile.Text, "Please enter mobile no");
-                                if (vres)
+                                if (this.validation(Mobile, Mobile.Text, "Please enter mobile no"))
                                 {
                                     return;
                                 }
