@@ -35,8 +35,8 @@ namespace b2bMobile
             // Displaying Progress bar    
             new System.Threading.Thread(new System.Threading.ThreadStart(delegate
             {
-                Intent OBJWEL = new Intent(this, typeof(Flight.TicketReport));
-                StartActivity(OBJWEL);
+                Intent intent = new Intent(this, typeof(Flight.TicketReport));
+                StartActivity(intent);
                 progressDialog.Dismiss();
             })).Start();
         }

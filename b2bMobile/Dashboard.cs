@@ -66,8 +66,8 @@ namespace b2bMobile
                 // Displaying Progress bar    
                 new System.Threading.Thread(new System.Threading.ThreadStart(delegate
                 {
-                    Intent OBJWEL = new Intent(this, typeof(AppReports));
-                    StartActivity(OBJWEL);
+                    Intent intent = new Intent(this, typeof(AppReports));
+                    StartActivity(intent);
                     progressDialog.Dismiss();
                 })).Start();
             }
@@ -88,8 +88,8 @@ namespace b2bMobile
                 // Displaying Progress bar    
                 new System.Threading.Thread(new System.Threading.ThreadStart(delegate
                 {
-                    Intent OBJWEL = new Intent(this, typeof(Flight.FlightSelected));
-                    StartActivity(OBJWEL);
+                    Intent intent = new Intent(this, typeof(Flight.FlightSelected));
+                    StartActivity(intent);
                     progressDialog.Dismiss();
                 })).Start();
             }
@@ -115,8 +115,8 @@ namespace b2bMobile
                 // Displaying Progress bar    
                 new System.Threading.Thread(new System.Threading.ThreadStart(delegate
                 {
-                    Intent OBJWEL = new Intent(this, typeof(Utility));
-                    StartActivity(OBJWEL);
+                    Intent intent = new Intent(this, typeof(Utility));
+                    StartActivity(intent);
                     progressDialog.Dismiss();
                 })).Start();
             }
@@ -136,8 +136,8 @@ namespace b2bMobile
                 // Displaying Progress bar    
                 new System.Threading.Thread(new System.Threading.ThreadStart(delegate
                 {
-                    Intent OBJWEL = new Intent(this, typeof(Flight.DealSheet));
-                    StartActivity(OBJWEL);
+                    Intent intent = new Intent(this, typeof(Flight.DealSheet));
+                    StartActivity(intent);
                     progressDialog.Dismiss();
                 })).Start();
             }

@@ -292,7 +292,7 @@ namespace b2bMobile.Agent
                     progressDialog.Indeterminate = true;
                     try
                     {
-                        ThreadStart testThreadStart = new ThreadStart(() =>
+                        ThreadStart uploadStart = new ThreadStart(() =>
                         {
                             string result = "";
                             try
@@ -354,7 +354,7 @@ namespace b2bMobile.Agent
                                 TLBANKDETAILS.Visibility = ViewStates.Gone;
                             });
                         });
-                        new Thread(testThreadStart).Start();
+                        new Thread(uploadStart).Start();
                     }
                     catch (Exception)
                     {
