@@ -69,7 +69,7 @@ namespace b2bMobile.Flight
                 {
 
                     FlightResult objFR = new FlightResult();
-                    ActionBar.Title = "Search Result";
+                    RunOnUiThread(() => ActionBar.Title = "Search Result");
                     gvfltResult = FindViewById<GridView>(Resource.Id.gvFlightResult);
                     objFLR = objFR.returnFlightResult(_strSearchQuery);
                     RunOnUiThread(() =>

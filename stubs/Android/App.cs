@@ -95,7 +95,12 @@ namespace Android.App
 
         internal ActionBar(Activity activity) { this.activity = activity; }
         string title;
-        public string Title { get { return title ?? activity.Title; } set { title = value; } }
+        // As on Android, the bar's views may be touched on the UI thread only.
+        public string Title
+        {
+            get { return title ?? activity.Title; }
+            set { if (!Host.IsUiThread) throw new InvalidOperationException("Only the original thread that created a view hierarchy can touch its views."); title = value; }
+        }
         public string Subtitle { get; set; }
         public ActionBarNavigationMode NavigationMode { get; set; }
         public IList<Tab> Tabs { get { return tabs; } }
