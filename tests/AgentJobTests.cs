@@ -81,6 +81,12 @@ namespace b2bMobile.Tests
             Assert.Contains("TextView profPan: \"ABCPM1234K\"", run.Last);
             Assert.Contains("TextView profEmail: \"rohan@springholidays.example\"", run.Last);
             Assert.Matches("TextView profCredit: \"\\d+(\\.\\d+)?/-\"", run.Last);
+            var noPan = Run(server, SignedInAs("AG1002", "north@123", "menu MenuProfile"));
+            Assert.Contains("TextView profPan: \"\"", noPan.Last);
+            Assert.Contains("TextView profEmail: \"anita@northerntrails.example\"", noPan.Last);
+            Assert.Matches("TextView profCredit: \"\\d+(\\.\\d+)?/-\"", noPan.Last);
+            var offline = RunCutOff(SignIn, "menu MenuProfile");
+            Assert.Contains("toast: Please try again.....", offline.Last);
         }
 
         [Fact]

@@ -31,25 +31,26 @@ namespace b2bMobile.Agent
                 AgencyDetail AgDet = Misc.serviceObject().AgencyDetails(strAgentID);
 
                 TextView tvAgnName = FindViewById<TextView>(Resource.Id.profAgnName);
-                tvAgnName.Text = AgDet.AGENCYNAME.ToString();
+                tvAgnName.Text = AgDet.AGENCYNAME;
 
                 TextView tvName = FindViewById<TextView>(Resource.Id.profName);
-                tvName.Text = AgDet.NAME.ToString();
+                tvName.Text = AgDet.NAME;
 
                 TextView tvmob = FindViewById<TextView>(Resource.Id.profMob);
-                tvmob.Text = AgDet.MOBILENO.ToString();
+                tvmob.Text = AgDet.MOBILENO;
 
                 TextView tvpan = FindViewById<TextView>(Resource.Id.profPan);
-                tvpan.Text = AgDet.PANNO.ToString();
+                tvpan.Text = AgDet.PANNO;
 
                 TextView tvemail = FindViewById<TextView>(Resource.Id.profEmail);
-                tvemail.Text = AgDet.EMAILID.ToString();
+                tvemail.Text = AgDet.EMAILID;
 
                 TextView tvcredit = FindViewById<TextView>(Resource.Id.profCredit);
                 tvcredit.Text = AgDet.CREDITLIMIT.ToString() + "/-";                
             }
             catch (Exception)
             {
+                Toast.MakeText(this, "Please try again.....", ToastLength.Long).Show();
             }
         }
         public override bool OnCreateOptionsMenu(Android.Views.IMenu menu)
