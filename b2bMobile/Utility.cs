@@ -478,21 +478,16 @@ namespace b2bMobile
 				byte[] send = Encoding.UTF8.GetBytes(postData); 
 				req.ContentType = "application/x-www-form-urlencoded"; 
 				req.ContentLength = send.Length; 
-				Stream sout = req.GetRequestStream(); 
-				sout.Write(send,0, send.Length); 
-				sout.Close(); 
-				WebResponse res = req.GetResponse(); 
-				Console.WriteLine(((HttpWebResponse)res).StatusDescription); 
-				sout = res.GetResponseStream(); 
+				using (Stream sout = req.GetRequestStream()) 
+					sout.Write(send,0, send.Length); 
+				using (WebResponse res = req.GetResponse()) 
+				{
+					Console.WriteLine(((HttpWebResponse)res).StatusDescription); 
 
-				//Get response stream 
-				var sin = new StreamReader(sout); 
-				status = sin.ReadToEnd(); 
-
-				//Close 
-				sin.Close(); 
-				sout.Close(); 
-				res.Close();
+					//Get response stream 
+					using (var sin = new StreamReader(res.GetResponseStream())) 
+						status = sin.ReadToEnd(); 
+				}
 				return status;
 			}
 		} 
