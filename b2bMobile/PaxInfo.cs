@@ -388,7 +388,7 @@ namespace b2bMobile
                                         return;
                                     }
 
-                                    string[] TypeGetInfo = pax.PAXDETAILS.Split(',');
+                                    string[] TypeGetInfo = pax.PAXDETAILS.Split(new[] { ", " }, StringSplitOptions.None);
                                     if (TypeGetInfo[3].Trim() != "N/A")
                                     {
                                         objInfo = new PaxInformation

@@ -322,7 +322,7 @@ namespace Server
             var rows = from leg in legs
                        from p in pax
                        select new { OrderId = order, GdsPnr = pnr, AirlinePnr = pnr.Substring(3), Status = "Confirm", BookingDate = now.ToString("dd/MM/yyyy"), BookingTime = now.ToString("HH:mm"),
-                           PaxName = string.Join(" ", new[] { p["TITLE"], p["FNAME"], p["LNAME"] }.Select(n => ((string)n).Trim())), PaxType = (string)p["PAXTYPE"], TicketNumber = "098-" + (++serial).ToString("D10"),
+                           PaxName = string.Join(" ", new[] { (string)p["TITLE"], (string)p["FNAME"], (string)p["LNAME"] }), PaxType = (string)p["PAXTYPE"], TicketNumber = "098-" + (++serial).ToString("D10"),
                            TotalBookingCost = fare.ToString(CultureInfo.InvariantCulture), VC = (string)leg["ValiDatingCarrier"], DEPDATE = (string)leg["Departure_Date"],
                            DEPTIME = (string)leg["DepartureTime"], SECTOR = leg["OrgDestFrom"] + "-" + leg["OrgDestTo"] };
             return JsonConvert.SerializeObject(rows.ToList());
