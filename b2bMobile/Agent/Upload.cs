@@ -420,6 +420,7 @@ namespace b2bMobile.Agent
             {
 
                 Spinner OfficeSpinner = FindViewById<Spinner>(Resource.Id.OfficeSpinner);
+                OfficeSpinner.ItemSelected -= officeItemSelectedHandler;
                 OfficeSpinner.ItemSelected += new EventHandler<AdapterView.ItemSelectedEventArgs>(officeItemSelectedHandler);
                 var adapter2 = ArrayAdapter.CreateFromResource(this, Resource.Array.office_array, Android.Resource.Layout.SimpleSpinnerItem);
                 adapter2.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerDropDownItem);
@@ -459,6 +460,7 @@ namespace b2bMobile.Agent
                     adapter1.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerItem);
                     BankSpinner.Adapter = adapter1;
 
+                    BankSpinner.ItemSelected -= bankItemSelectedHandler;
                     BankSpinner.ItemSelected += new EventHandler<AdapterView.ItemSelectedEventArgs>(bankItemSelectedHandler);
                 });
                 progress.Dismiss();
